@@ -68,7 +68,7 @@ public class MainCamera : MonoBehaviour
 	
 	void Update()
 	{
-		if(Common.FLATFORM_NUM == Common.FLATFORMKIND.FLATFORMKIND_CHECK)
+		if(Common.FLATFORM_NUM == Common.FLATFORMKIND.FLATFORMKIND_PC)
 		{
 			UpdateTouchFlatformPC();
 		}

@@ -5,6 +5,16 @@ using UnityEngine;
 /// </summary>
 public class PetBattleAction : MonoBehaviour
 {
+	/// <summary>
+	/// The values BattleManager passes to SetAnimation; STATUS_NORMAL is the start value.
+	/// </summary>
+	public static class PET_ANIMATION_STATUS
+	{
+		public const int STATUS_NORMAL = 1;
+		public const int STATUS_ACT = 2;
+		public const int STATUS_DAMAGE = 3;
+		public const int STATUS_DIE = 4;
+	}
 
 	void Start()
 	{

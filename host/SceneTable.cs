@@ -1,0 +1,32 @@
+using UnityEngine;
+using Object = UnityEngine.Object;
+using static Host.SceneBuilder;
+
+namespace Host {
+
+    /// <summary>The scenes the code loads, built from ../shared/scenes.md, and the prefabs Resources.Load finds.</summary>
+    public static partial class SceneTable {
+        public static void Register() {
+            EngineLoop.Scenes["Start"] = Start;
+            EngineLoop.Scenes["Loading"] = Loading;
+            EngineLoop.Prefabs = Prefab;
+        }
+
+        static void Start() {
+            Add("CommonStart", typeof(CommonStart), typeof(AudioSource));
+            Add("CommonData", typeof(CommonData));
+            Add("MessageContents", typeof(MessageContents)).Items("msgText", 10);
+            Fill();
+        }
+
+        static void Loading() {
+            Add("StageLoading", typeof(StageLoading))
+                .Set("loadingColors", new Color[] { new Color(1f, 0.8f, 0.2f), new Color(0.3f, 0.8f, 1f), new Color(0.6f, 1f, 0.4f) });
+            Fill();
+        }
+
+        static Object Prefab(string path) {
+            return null;
+        }
+    }
+}
