@@ -141,7 +141,8 @@ namespace Host {
                 }
                 Text text = go.GetComponent<Text>();
                 TextMesh mesh = go.GetComponent<TextMesh>();
-                string shown = text != null ? text.text : mesh != null ? mesh.text : null;
+                // A text faded out to nothing is not seen.
+                string shown = text != null && text.color.a > 0 ? text.text : mesh != null ? mesh.text : null;
                 if (!string.IsNullOrEmpty(shown)) {
                     EngineLoop.Output("[show] " + go.name + ": " + shown);
                 }

@@ -9,6 +9,7 @@ namespace Host {
         public static void Register() {
             EngineLoop.Scenes["Start"] = Start;
             EngineLoop.Scenes["Loading"] = Loading;
+            EngineLoop.Scenes["Intro"] = Intro;
             EngineLoop.Prefabs = Prefab;
         }
 

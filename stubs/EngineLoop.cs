@@ -156,7 +156,10 @@ namespace UnityEngine {
                 return;
             }
             try {
-                m.Invoke(target, args);
+                // A message written as a coroutine runs as one, as in Unity.
+                if (m.Invoke(target, args) is IEnumerator routine && target is MonoBehaviour owner) {
+                    StartCoroutine(owner, routine);
+                }
             } catch (TargetInvocationException e) {
                 Error(e.InnerException);
             }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Reflection;
 using Host;
 using Stubs;
@@ -56,14 +55,20 @@ namespace Tests {
             }
         }
 
-        public bool Printed(string line) { return Lines.Contains(line); }
+        /// <summary>Runs frames until the scene is built, at most the seconds given.</summary>
+        public void RunUntilScene(string scene, float seconds = 20) {
+            for (int i = 0; i < seconds * 30 && EngineLoop.SceneName != scene; i++) {
+                Player.Frames(1);
+            }
+            Assert.Equal(scene, EngineLoop.SceneName);
+        }
 
         public T Find<T>(string name) where T : Component { return Player.Named(name).GetComponent<T>(); }
 
         public string SaveFile { get { return Path.Combine(Data, "savefile"); } }
 
         /// <summary>No frame of the run threw.</summary>
-        public void NoErrors() { Assert.Empty(Lines.Where(l => l.StartsWith("[error]"))); }
+        public void NoErrors() { Assert.DoesNotContain(Lines, l => l.StartsWith("[error]")); }
 
         public void Dispose() {
             if (Directory.Exists(Data)) {

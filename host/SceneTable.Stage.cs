@@ -1,0 +1,106 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityStandardAssets.ImageEffects;
+using static Host.SceneBuilder;
+using Object = UnityEngine.Object;
+
+namespace Host {
+
+    /// <summary>The stage base (Intro and the six stages) and the Intro scene.</summary>
+    public static partial class SceneTable {
+
+        static void Intro() {
+            StageBase(Common.STAGES.STAGES_INTRO, Common.STAGES.STAGES_MELLOWEEN);
+            GameObject animal = Add("IntroAnimal", typeof(AnimalAnimationCtrl), typeof(Animator)).At(-6, 0, 28);
+            Add("IntroManager", typeof(IntroManager)).Set("animalFocusTrsf", animal.transform);
+            Add("IntroStateFire", typeof(IntroState), typeof(Collider)).At(0, 0, 15).Set("state", Common.INTROSTATE.INTROSTATE_FIRE);
+            Add("IntroStateAnimal1", typeof(IntroState), typeof(Collider)).At(-6, 0, 24).Set("state", Common.INTROSTATE.INTROSTATE_ANIMAL1);
+            Add("IntroStateRescued", typeof(IntroState), typeof(Collider)).At(-6, 0, 34).Set("state", Common.INTROSTATE.INTROSTATE_RESCUED);
+            Fill();
+        }
+
+        /// <summary>
+        /// The player starts at (0, 1, 0); the props that look for the player around them
+        /// (campfire, lightning, mission animal, portal) stand well apart from it and each other.
+        /// </summary>
+        static void StageBase(Common.STAGES stage, Common.STAGES next) {
+            GameObject player = Add("CharacterPlayer", typeof(Character), typeof(CharacterAni), typeof(Animation), typeof(Rigidbody), typeof(Collider))
+                .Tag("PLAYER").At(0, 1, 0);
+            GameObject camera = Add("CharacterCamera", typeof(Camera), typeof(CharacterCamera), typeof(BlurOptimized))
+                .At(0, 5, -5).Set("trsfTarget", player.transform);
+            GameObject rainBend = Add("RainBend", typeof(RainBend), typeof(ParticleAnimator));
+            Add("RainSpit", typeof(RainSpit), typeof(ParticleAnimator));
+            Add("Rain", typeof(Rain)).Set("trsfCharacter", player.transform).Set("trsfCamera", camera.transform);
+            player.Set("rain", rainBend.GetComponent<RainBend>());
+
+            GameObject missionAnimals = Add("MissionAnimals", typeof(MissionAnimals)).At(-20, 0, 0)
+                .Set("missionAnimalRequest", Add("missionAnimalRequest", typeof(MissionAnimal), typeof(Collider)).At(-20, 3, 0))
+                .Set("missionAnimalProgress", Add("missionAnimalProgress", typeof(MissionAnimalProgress), typeof(Collider)).At(-20, 3, 0))
+                .Set("missionAnimalComplete", Add("missionAnimalComplete", typeof(MissionAnimalComplete), typeof(Collider)).At(-20, 3, 0));
+            Add("MissionAnimalTrigger", typeof(MissionAnimalTrigger), typeof(Collider)).At(-18, 0, 0);
+            GameObject portal = Add("TeleportNextTrigger", typeof(TeleportNextTrigger), typeof(Collider)).At(0, 0, -20).Set("stage", next);
+            Add("TeleportNext", typeof(TeleportNext)).At(0, 0, -22);
+
+            GameObject box = Add("Box", typeof(Box), typeof(Collider)).At(20, 0, -20);
+            GameObject holdTrap = Add("HoldTrap", typeof(HoldTrap), typeof(AudioSource), typeof(Collider)).At(-20, 0, -20);
+            GameObject stagePanels = Add("StagePanels", typeof(StagePanels), typeof(AudioSource))
+                .Items("battleButton", Common.BATTLE_RHYTHM_CIRCLE_MAX, (item, i) => item.AddComponent(typeof(BattleButton)).gameObject.Set("order", i))
+                .Items("battleButtonImage", Common.BATTLE_RHYTHM_CIRCLE_MAX)
+                .Items("battleCircleImage", Common.BATTLE_RHYTHM_CIRCLE_MAX, (item, i) => item.AddComponent(typeof(BattleCircleImage)))
+                .Set("characterCamera", camera.GetComponent<Camera>())
+                .Set("characterPlayer", player.transform)
+                .Set("nextStage", next)
+                .Set("animalTrsf", missionAnimals.transform)
+                .Set("portalTrsf", portal.transform)
+                .Set("boxEvent", box.Set("boxEvent", new GameObject("boxEvent")).Get<GameObject>("boxEvent"))
+                .Set("holdTrapEvent", holdTrap.Set("holdTrapEvent", new GameObject("holdTrapEvent")).Get<GameObject>("holdTrapEvent"));
+            // The panels whose Image the code reads.
+            foreach (string panel in new[] { "endUIBlackpanel", "battlePanel" }) {
+                stagePanels.Set(panel, Add(panel, typeof(Image)));
+            }
+            stagePanels.Set("MaterialButton", Add("MaterialButton", typeof(Button), typeof(Image)).GetComponent<Button>());
+
+            GameObject battle = Add("BattleManager", typeof(BattleManager), typeof(AudioSource)).Items("attributeMaterial", Common.ATTRIBUTE_KIND_MAX);
+            foreach (string slot in new[] { "Ally000", "Ally001", "Ally002", "Enemy000" }) {
+                Add("BattleBase" + slot);
+                Add("BattleName" + slot, typeof(TextMesh));
+                Add("BattleAttributeIcon" + slot, typeof(MeshRenderer));
+                foreach (string text in new[] { "BattleAttributeText", "BattleHealthText", "BattlePowerText", "BattleHealText" }) {
+                    Add(text + slot, typeof(BattleTextAim), typeof(TextMesh));
+                }
+                Add("BattleHealthValue" + slot, typeof(BattleGuageAim)).Set("frame", Add("BattleHealthFrame" + slot));
+                Add("BattleAngerParticle" + slot);
+            }
+
+            Add("StageNotification", typeof(StageNotification));
+            Add("RemainderMaterial", typeof(RemainderMaterial)).Items("fruitImage", 2).Items("fruitCountText", 2);
+            Add("MessageContents", typeof(MessageContents)).Items("msgText", Common.MSG_MAX);
+            Add("MissionUI", typeof(MissionUI)).Items("FruitObjects", Common.FRUIT_MISSION_KIND_MAX).Items("FruitImages", 1).Items("FruitCountTexts", 1);
+
+            Add("CampFire", typeof(CampFire), typeof(AudioSource)).At(0, 0, 30);
+            GameObject lightning = EngineLoop.Prefab("Lightning");
+            lightning.AddComponent(typeof(MyLightning));
+            lightning.AddComponent(typeof(LineRenderer));
+            Add("ThunderLocalCtrl", typeof(ThunderLocalCtrl), typeof(AudioSource)).At(30, 0, 0).Set("Lightningpref", lightning.GetComponent<MyLightning>());
+            GameObject light = Add("DirectionalLight", typeof(DirectionalLightCtrl), typeof(AudioSource), typeof(Light));
+            light.Set("theLight", light.GetComponent<Light>());
+            Add("Tornado", typeof(Tornado), typeof(AudioSource), typeof(Collider)).At(20, 0, 20)
+                .Set("moveFrom", Add("moveFrom").At(20, 0, 20)).Set("moveTo", Add("moveTo").At(20, 0, 30));
+            Add("throwDown", typeof(throwDown), typeof(Collider)).At(10, 0, -10);
+            Add("DropingTile", typeof(DropingTile), typeof(Rigidbody), typeof(Collider)).At(-10, 0, -10);
+            Add("MovingTile", typeof(MovingTile), typeof(Collider)).At(-10, 0, 10).Set("moveTo", new Vector3(-10, 0, 20));
+            Add("Potions", typeof(Potions), typeof(Collider)).At(10, 0, 10).Set("potionCount", 10);
+            int fruitObject = 0;
+            for (int i = 0; i < Common.FRUIT_KIND_MAX; i++) {
+                if (Common.FRUIT_INFO[i].GetStage() == stage) {
+                    Add("Fruit" + fruitObject, typeof(Fruits), typeof(Collider)).At(5 - 10 * fruitObject++, 0, 5).Set("fruit", (Common.FRUITS)i);
+                }
+            }
+        }
+
+        static GameObject At(this GameObject go, float x, float y, float z) {
+            go.transform.position = new Vector3(x, y, z);
+            return go;
+        }
+    }
+}
