@@ -9,6 +9,7 @@ namespace Host {
         public static void Register() {
             EngineLoop.Scenes["Start"] = Start;
             EngineLoop.Scenes["Loading"] = Loading;
+            EngineLoop.Scenes["Collect"] = Collect;
             EngineLoop.Prefabs = Prefab;
         }
 
