@@ -10,6 +10,7 @@ namespace Host {
             EngineLoop.Scenes["Start"] = Start;
             EngineLoop.Scenes["Loading"] = Loading;
             EngineLoop.Scenes["Intro"] = Intro;
+            EngineLoop.Scenes["Collect"] = Collect;
             EngineLoop.Prefabs = Prefab;
         }
 
