@@ -85,12 +85,12 @@ namespace Host {
             Frame(to, false, false, true, false, new Touch(to, TouchPhase.Ended));
         }
 
-        /// <summary>Two fingers about the screen's centre, from d1 apart to d2 apart over ten frames.</summary>
+        /// <summary>Two fingers about the screen's centre, from d1 apart to d2 apart over ten frames, then lifted.</summary>
         void Pinch(float d1, float d2) {
             Vector3 centre = new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0);
-            for (int i = 0; i <= 10; i++) {
-                float half = (d1 + (d2 - d1) * i / 10f) * 0.5f;
-                TouchPhase phase = i == 0 ? TouchPhase.Began : TouchPhase.Moved;
+            for (int i = 0; i <= 11; i++) {
+                float half = (d1 + (d2 - d1) * Math.Min(i, 10) / 10f) * 0.5f;
+                TouchPhase phase = i == 0 ? TouchPhase.Began : i == 11 ? TouchPhase.Ended : TouchPhase.Moved;
                 Frame(centre, false, false, false, false,
                     new Touch(centre - new Vector3(half, 0, 0), phase), new Touch(centre + new Vector3(half, 0, 0), phase));
             }

@@ -9,6 +9,7 @@ namespace Host {
         public static void Register() {
             EngineLoop.Scenes["Start"] = Start;
             EngineLoop.Scenes["Loading"] = Loading;
+            EngineLoop.Scenes["House"] = House;
             EngineLoop.Prefabs = Prefab;
         }
 
@@ -26,6 +27,15 @@ namespace Host {
         }
 
         static Object Prefab(string path) {
+            string name = path.Substring(path.LastIndexOf('/') + 1);
+            if (path == Common.GetFurnitureKindPrefabs(Common.GetFurnitureKindNum(name))) {
+                return EngineLoop.Prefab(name);
+            }
+            foreach (Common.MissionAnimalInfo animal in Common.MISSION_ANIMAL_INFO) {
+                if (path == animal.GetPrefebs()) {
+                    return AnimalPrefab(name);
+                }
+            }
             return null;
         }
     }
