@@ -11,6 +11,7 @@ namespace Host {
             EngineLoop.Scenes["Loading"] = Loading;
             EngineLoop.Scenes["Intro"] = Intro;
             EngineLoop.Scenes["Collect"] = Collect;
+            EngineLoop.Scenes["House"] = House;
             EngineLoop.Prefabs = Prefab;
         }
 
@@ -28,6 +29,15 @@ namespace Host {
         }
 
         static Object Prefab(string path) {
+            string name = path.Substring(path.LastIndexOf('/') + 1);
+            if (path == Common.GetFurnitureKindPrefabs(Common.GetFurnitureKindNum(name))) {
+                return EngineLoop.Prefab(name);
+            }
+            foreach (Common.MissionAnimalInfo animal in Common.MISSION_ANIMAL_INFO) {
+                if (path == animal.GetPrefebs()) {
+                    return AnimalPrefab(name);
+                }
+            }
             return null;
         }
     }
