@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
 using UnityEngine;
@@ -43,7 +44,7 @@ namespace Host {
                 case "drag": Drag(Float(w[1]), Float(w[2]), Float(w[3]), Float(w[4]), int.Parse(w[5])); break;
                 case "pinch": Pinch(Float(w[1]), Float(w[2])); break;
                 case "key": Key(w[1]); break;
-                case "click": Click(w[1]); break;
+                case "click": Click(w[1], w.Length > 2 ? int.Parse(w[2]) : 0); break;
                 case "collide": EngineLoop.SendCollision(Named(w[1]), Named(w[2])); break;
                 case "trigger": EngineLoop.SendTrigger(Named(w[1]), Named(w[2])); break;
                 case "press": Press(w[1], w.Length > 2 ? w[2] : null); break;
@@ -104,20 +105,25 @@ namespace Host {
             Frame(Input.mousePosition, false, false, false, true);
         }
 
-        void Click(string name) {
-            GameObject go = Named(name);
+        /// <summary>OnMouseDown and OnMouseUp on the object of that name; N picks the Nth active one of that name (from 0).</summary>
+        void Click(string name, int n) {
+            GameObject go = n == 0 ? Named(name)
+                : new List<GameObject>(EngineLoop.Objects).FindAll(o => o.name == name && o.activeInHierarchy)[n];
             EngineLoop.Send(go, "OnMouseDown");
             EngineLoop.Send(go, "OnMouseUp");
         }
 
-        /// <summary>A UI button: calls the public handler on the scene's component, with an int or an object's name.</summary>
+        /// <summary>
+        /// A UI button: calls the public handler on the scene's component (or on the object of that
+        /// name, for a button whose handler many objects share), with an int or an object's name.
+        /// </summary>
         void Press(string target, string arg) {
             int dot = target.IndexOf('.');
             string typeName = target.Substring(0, dot);
             string methodName = target.Substring(dot + 1);
             foreach (GameObject go in EngineLoop.Objects) {
                 foreach (Component c in EngineLoop.ComponentsOf(go)) {
-                    if (c.GetType().Name != typeName) {
+                    if (c.GetType().Name != typeName && go.name != typeName) {
                         continue;
                     }
                     foreach (MethodInfo m in c.GetType().GetMethods()) {

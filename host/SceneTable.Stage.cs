@@ -24,14 +24,8 @@ namespace Host {
         /// (campfire, lightning, mission animal, portal) stand well apart from it and each other.
         /// </summary>
         static void StageBase(Common.STAGES stage, Common.STAGES next) {
-            GameObject player = Add("CharacterPlayer", typeof(Character), typeof(CharacterAni), typeof(Animation), typeof(Rigidbody), typeof(Collider))
-                .Tag("PLAYER").At(0, 1, 0);
-            GameObject camera = Add("CharacterCamera", typeof(Camera), typeof(CharacterCamera), typeof(BlurOptimized))
-                .At(0, 5, -5).Set("trsfTarget", player.transform);
-            GameObject rainBend = Add("RainBend", typeof(RainBend), typeof(ParticleAnimator));
-            Add("RainSpit", typeof(RainSpit), typeof(ParticleAnimator));
-            Add("Rain", typeof(Rain)).Set("trsfCharacter", player.transform).Set("trsfCamera", camera.transform);
-            player.Set("rain", rainBend.GetComponent<RainBend>());
+            GameObject player = PlayerCameraRain(new Vector3(0, 1, 0));
+            GameObject camera = GameObject.Find("CharacterCamera");
 
             GameObject missionAnimals = Add("MissionAnimals", typeof(MissionAnimals)).At(-20, 0, 0)
                 .Set("missionAnimalRequest", Add("missionAnimalRequest", typeof(MissionAnimal), typeof(Collider)).At(-20, 3, 0))
@@ -96,6 +90,18 @@ namespace Host {
                     Add("Fruit" + fruitObject, typeof(Fruits), typeof(Collider)).At(5 - 10 * fruitObject++, 0, 5).Set("fruit", (Common.FRUITS)i);
                 }
             }
+        }
+
+        /// <summary>CharacterPlayer at the place given, the camera behind it, and the rain; gives the player.</summary>
+        static GameObject PlayerCameraRain(Vector3 at) {
+            GameObject player = Add("CharacterPlayer", typeof(Character), typeof(CharacterAni), typeof(Animation), typeof(Rigidbody), typeof(Collider))
+                .Tag("PLAYER").At(at.x, at.y, at.z);
+            GameObject camera = Add("CharacterCamera", typeof(Camera), typeof(CharacterCamera), typeof(BlurOptimized))
+                .At(at.x, at.y + 4, at.z - 5).Set("trsfTarget", player.transform);
+            GameObject rainBend = Add("RainBend", typeof(RainBend), typeof(ParticleAnimator));
+            Add("RainSpit", typeof(RainSpit), typeof(ParticleAnimator));
+            Add("Rain", typeof(Rain)).Set("trsfCharacter", player.transform).Set("trsfCamera", camera.transform);
+            return player.Set("rain", rainBend.GetComponent<RainBend>());
         }
 
         static GameObject At(this GameObject go, float x, float y, float z) {

@@ -10,6 +10,7 @@ namespace Host {
             EngineLoop.Scenes["Start"] = Start;
             EngineLoop.Scenes["Loading"] = Loading;
             EngineLoop.Scenes["Intro"] = Intro;
+            EngineLoop.Scenes["Main"] = Main;
             EngineLoop.Prefabs = Prefab;
         }
 
@@ -27,6 +28,11 @@ namespace Host {
         }
 
         static Object Prefab(string path) {
+            foreach (Common.MissionAnimalInfo animal in Common.MISSION_ANIMAL_INFO) {
+                if (animal.GetPrefebs() == path) {
+                    return Animal(path);
+                }
+            }
             return null;
         }
     }

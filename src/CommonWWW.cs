@@ -27,6 +27,8 @@ public class CommonWWW : MonoBehaviour
 	public static CommonWWW Instance ()
 	{
 		if (single == null) {
+			// A request pending on a container that a scene change destroyed ended with it.
+			isGetTimePost = false;
 			//shared位置オブジェクトを作成する
 			container = new GameObject ();
 			container.name = "CommonWWW";

@@ -37,9 +37,12 @@ namespace Tests {
                 Assert.True(GameObject.Find("homeButton").activeSelf);
                 Assert.Equal(-1, CommonData.saveData.stage);
                 game.NoErrors();
-                game.Run("press IntroManager.OnNarrationOk", "seconds 3");
+                game.Run("press IntroManager.OnNarrationOk");
+                game.RunUntilScene("Main");
+                game.Run("frames 2");
                 Assert.Equal(0, CommonData.saveData.stage);
                 Assert.Contains("[scene] requested Main", game.Lines);
+                game.NoErrors();
             }
         }
 
