@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using static Host.SceneBuilder;
 
@@ -50,7 +51,7 @@ namespace Host {
         /// <summary>A mission animal: both its actions disabled (the code enables the one it uses), and its level label.</summary>
         static GameObject Animal(string path) {
             GameObject animal = EngineLoop.Prefab(path.Substring(path.LastIndexOf('/') + 1));
-            foreach (System.Type t in new[] { typeof(PetMainAction), typeof(PetBattleAction), typeof(Animator), typeof(Rigidbody), typeof(Collider) }) {
+            foreach (Type t in new[] { typeof(PetMainAction), typeof(PetBattleAction), typeof(Animator), typeof(Rigidbody), typeof(Collider) }) {
                 animal.AddComponent(t);
             }
             animal.GetComponent<PetMainAction>().enabled = false;

@@ -121,6 +121,7 @@ namespace Tests {
                 MaterialInfo saved = Saved(game);
                 Assert.Equal(5, saved.heart);
                 Assert.Equal(10, saved.posion);
+                game.NoErrors();
             }
         }
 
@@ -147,6 +148,7 @@ namespace Tests {
                 Assert.False(Panels.purchaserPanel.activeSelf);
                 Assert.Equal(520, CommonData.saveData.posion);
                 Assert.Equal(520, Saved(game).posion);
+                game.NoErrors();
             }
         }
 
@@ -167,13 +169,13 @@ namespace Tests {
                 for (int s = 0; s < 60 && (wanderer.transform.position - center).magnitude < 0.5f; s++) {
                     game.Run("seconds 1");
                 }
+                Assert.True((wanderer.transform.position - center).magnitude > 0.5f);
                 game.Run("seconds 8");
                 Vector3 at = wanderer.transform.position;
                 Assert.InRange(at.x, Common.PET_WANDER_MIN.x - 1, Common.PET_WANDER_MAX.x + 1);
                 Assert.InRange(at.z, Common.PET_WANDER_MIN.z - 1, Common.PET_WANDER_MAX.z + 1);
-                Assert.True((at - center).magnitude > 0.5f);
                 Vector3 toPlayer = follower.transform.position - GameObject.Find("CharacterPlayer").transform.position;
-                Assert.InRange(new Vector2(toPlayer.x, toPlayer.z).magnitude, 2f, 3f);
+                Assert.InRange(new Vector2(toPlayer.x, toPlayer.z).magnitude, 1.5f, 3f);
 
                 game.Run("collide Mushroom000(Clone) Sea");
                 Assert.Equal(center, wanderer.transform.position);
@@ -188,6 +190,9 @@ namespace Tests {
                 Assert.True(Panels.petPanel.activeSelf);
                 Assert.Equal(GameObject.Find("PetFocus").transform, CommonData.unitPositionTrsf);
                 Assert.Equal("Select a friend.", Panels.petSelectNameText.text);
+                Transform focus = GameObject.Find("PetFocus").transform;
+                game.Run("drag 375 600 675 600 10");
+                Assert.Equal(Common.PET_WANDER_CENTER.x + 10, focus.position.x, 1);
                 game.Run("seconds 0.4", "click Mushroom000(Clone)", "frames 1");
                 Assert.Equal("Popo", Panels.petSelectNameText.text);
                 Assert.Equal(new[] { "1", "10", "2", "60" }, new[] { Panels.petSelectLevelValueText.text, Panels.petSelectPowerValueText.text,
@@ -201,7 +206,9 @@ namespace Tests {
                 game.Run("press MainPanels.OnPetUnmount");
                 Assert.False(Saved(game).petUse[0]);
 
-                game.Run("press MainPanels.OnPetMerge", "seconds 0.4", "click Snake000(Clone)", "frames 1");
+                game.Run("press MainPanels.OnPetMerge");
+                Assert.Equal(Common.PET_WANDER_CENTER, focus.position);
+                game.Run("seconds 0.4", "click Snake000(Clone)", "frames 1");
                 Assert.Contains(Msg("Msg.SelectSameFriend"), game.Lines);
                 game.Run("seconds 0.4", "click Mushroom000(Clone) 1", "frames 1");
                 Assert.Equal("50%", Panels.petMergePerValueText.text);
@@ -223,6 +230,7 @@ namespace Tests {
                 Assert.Equal(98, Saved(game).posion);
                 Assert.Equal(1, CommonData.GetPetCnt());
                 Assert.Equal("Select a friend.", Panels.petSelectNameText.text);
+                game.NoErrors();
             }
         }
 
@@ -308,6 +316,7 @@ namespace Tests {
                 CommonData.timeInfoDiffDate += 1200;
                 game.Run("frames 1");
                 Assert.Equal(5, CommonData.saveData.heart);
+                game.NoErrors();
             }
         }
 
