@@ -10,6 +10,7 @@ namespace Host {
             EngineLoop.Scenes["Start"] = Start;
             EngineLoop.Scenes["Loading"] = Loading;
             EngineLoop.Scenes["Intro"] = Intro;
+            EngineLoop.Scenes["Main"] = Main;
             EngineLoop.Scenes["Collect"] = Collect;
             EngineLoop.Scenes["House"] = House;
             EngineLoop.Prefabs = Prefab;

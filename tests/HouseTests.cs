@@ -10,7 +10,6 @@ using Xunit;
 namespace Tests {
 
     public class HouseTests {
-        const string MainMissing = "[error] Scene 'Main' couldn't be loaded because it has not been added to the build settings";
 
         /// <summary>Reaches the first stage, makes the given state, plays the splash and loads House as BuildEnter does.</summary>
         static Game Enter(Game game = null, Action before = null) {
@@ -18,9 +17,10 @@ namespace Tests {
             game.Run("frames 1");
             CommonData.SetStage(Common.STAGES.STAGES_MELLOWEEN);
             before?.Invoke();
-            game.Run("seconds 10");
-            SceneManager.LoadScene("House");
-            game.Run("frames 2");
+            game.RunUntilScene("Main");
+            game.Run("frames 1", "trigger BuildEnter CharacterPlayer");
+            game.RunUntilScene("House");
+            game.Run("frames 1");
             game.Lines.Clear();
             return game;
         }
@@ -48,14 +48,16 @@ namespace Tests {
                 Assert.True(house._build.activeSelf);
                 game.Run("collide MainCharacter BuildEntrance", "frames 1");
                 Assert.True(house._interior.activeSelf);
-                game.Run("key escape", "trigger BuildQuit MainCharacter", "frames 1", "press InteriorContents.OnClickCloseTab", "frames 1");
-                Assert.Equal(3, game.Lines.Count(l => l == MainMissing));
-                Assert.Equal(Common.STAGES.STAGES_MAIN, CommonData.GetStageCurrentNum());
-                // Main holds BuildEnter; its trigger loads House.
-                SceneBuilder.Add("BuildEnter", typeof(BuildEnter), typeof(Collider));
-                game.Run("trigger BuildEnter MainCharacter", "frames 1");
-                Assert.Contains("[scene] House", game.Lines);
-                Assert.Equal(3, game.Lines.Count(l => l.StartsWith("[error]")));
+                // Each way out loads Main, whose door BuildEnter leads back in.
+                foreach (string way in new[] { "key escape", "trigger BuildQuit MainCharacter", "press InteriorContents.OnClickCloseTab" }) {
+                    game.Run(way);
+                    game.RunUntilScene("Main");
+                    Assert.Equal(Common.STAGES.STAGES_MAIN, CommonData.GetStageCurrentNum());
+                    game.Run("frames 1", "trigger BuildEnter CharacterPlayer");
+                    game.RunUntilScene("House");
+                    game.Run("frames 1", "press MainContents.OnClickCloseTab", "frames 1");
+                }
+                game.NoErrors();
             }
         }
 
