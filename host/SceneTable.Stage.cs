@@ -41,7 +41,11 @@ namespace Host {
             GameObject portal = Add("TeleportNextTrigger", typeof(TeleportNextTrigger), typeof(Collider)).At(0, 0, -20).Set("stage", next);
             Add("TeleportNext", typeof(TeleportNext)).At(0, 0, -22);
 
-            GameObject box = Add("Box", typeof(Box), typeof(Collider)).At(20, 0, -20);
+            // The box opens when its swinging marker is stopped inside the safe window, 0.4 to 0.6.
+            GameObject safe = Add("boxBaseSafe");
+            safe.GetComponent<RectTransform>().anchorMin = new Vector2(0.4f, 0);
+            safe.GetComponent<RectTransform>().anchorMax = new Vector2(0.6f, 1);
+            GameObject box = Add("Box", typeof(Box), typeof(Collider)).At(20, 0, -20).Set("boxBaseSafe", safe);
             GameObject holdTrap = Add("HoldTrap", typeof(HoldTrap), typeof(AudioSource), typeof(Collider)).At(-20, 0, -20);
             GameObject stagePanels = Add("StagePanels", typeof(StagePanels), typeof(AudioSource))
                 .Items("battleButton", Common.BATTLE_RHYTHM_CIRCLE_MAX, (item, i) => item.AddComponent(typeof(BattleButton)).gameObject.Set("order", i))
@@ -87,7 +91,8 @@ namespace Host {
             Add("Tornado", typeof(Tornado), typeof(AudioSource), typeof(Collider)).At(20, 0, 20)
                 .Set("moveFrom", Add("moveFrom").At(20, 0, 20)).Set("moveTo", Add("moveTo").At(20, 0, 30));
             Add("throwDown", typeof(throwDown), typeof(Collider)).At(10, 0, -10);
-            Add("DropingTile", typeof(DropingTile), typeof(Rigidbody), typeof(Collider)).At(-10, 0, -10);
+            // The tile hangs until it is stepped on.
+            Add("DropingTile", typeof(DropingTile), typeof(Rigidbody), typeof(Collider)).At(-10, 0, -10).GetComponent<Rigidbody>().useGravity = false;
             Add("MovingTile", typeof(MovingTile), typeof(Collider)).At(-10, 0, 10).Set("moveTo", new Vector3(-10, 0, 20));
             Add("Potions", typeof(Potions), typeof(Collider)).At(10, 0, 10).Set("potionCount", 10);
             int fruitObject = 0;

@@ -10,6 +10,12 @@ namespace Host {
             EngineLoop.Scenes["Start"] = Start;
             EngineLoop.Scenes["Loading"] = Loading;
             EngineLoop.Scenes["Intro"] = Intro;
+            EngineLoop.Scenes["Melloween"] = Melloween;
+            EngineLoop.Scenes["Woodia"] = Woodia;
+            EngineLoop.Scenes["Bambaba"] = Bambaba;
+            EngineLoop.Scenes["Wizrock"] = Wizrock;
+            EngineLoop.Scenes["Graveyard"] = Graveyard;
+            EngineLoop.Scenes["DesertValley"] = DesertValley;
             EngineLoop.Prefabs = Prefab;
         }
 
@@ -27,7 +33,7 @@ namespace Host {
         }
 
         static Object Prefab(string path) {
-            return null;
+            return AnimalPrefab(path);
         }
     }
 }

@@ -102,7 +102,7 @@ public class Common : MonoBehaviour
     public static readonly string STAGE_NAME_WOODIA        = "Woodia";
     public static readonly string STAGE_NAME_BAMBABA       = "Bambaba";
     public static readonly string STAGE_NAME_WIZROCK       = "Wizrock";
-    public static readonly string STAGE_NAME_GRAVEYARD     = "GraveYard";
+    public static readonly string STAGE_NAME_GRAVEYARD     = "Graveyard";
     public static readonly string STAGE_NAME_DESERTVALLEY  = "DesertValley";
     public static readonly string STAGE_NAME_INTRO         = "Intro";
     public static readonly string STAGE_NAME_MAIN          = "Main";

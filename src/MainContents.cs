@@ -537,8 +537,8 @@ public class MainContents : MonoBehaviour {
         
         CommonData.mainPlayerLimitDate = Time.time;
 
-        // The button's tag must exactly match one of these stage names, and it is stored as the
-        // scene name that StageLoading loads. A tag that matches none of them does nothing.
+        // The button's tag must exactly match one of these stage names, and that stage is set as
+        // the current one, whose scene StageLoading loads. Any other tag does nothing.
         if (btnObject.tag.ToString() == "Melloween") {
             // When no heart is available nothing happens and no message is shown.
             if (CommonData.CheckUseHeart()) {
@@ -546,42 +546,42 @@ public class MainContents : MonoBehaviour {
                 // The map fruit count is reset before the new scene loads. The fruit scripts then
                 // add to it from zero as they spawn.
                 CommonData.ResetMapFruitCount();
-                CommonData.stageCurrentName = "Melloween";
+                CommonData.SetStageCurrent(Common.STAGES.STAGES_MELLOWEEN);
                 SceneManager.LoadScene("Loading");
             }
         } else if(btnObject.tag.ToString() == "Woodia") {
             if (CommonData.CheckUseHeart()) {
                 CommonData.UseHeart();
                 CommonData.ResetMapFruitCount();
-                CommonData.stageCurrentName = "Woodia";
+                CommonData.SetStageCurrent(Common.STAGES.STAGES_WOODIA);
                 SceneManager.LoadScene("Loading");
             }
         } else if(btnObject.tag.ToString() == "Bambaba") {
             if (CommonData.CheckUseHeart()) {
                 CommonData.UseHeart();
                 CommonData.ResetMapFruitCount();
-                CommonData.stageCurrentName = "Bambaba";
+                CommonData.SetStageCurrent(Common.STAGES.STAGES_BAMBABA);
                 SceneManager.LoadScene("Loading");
             }
         } else if(btnObject.tag.ToString() == "Wizrock") {
             if (CommonData.CheckUseHeart()) {
                 CommonData.UseHeart();
                 CommonData.ResetMapFruitCount();
-                CommonData.stageCurrentName = "Wizrock";
+                CommonData.SetStageCurrent(Common.STAGES.STAGES_WIZROCK);
                 SceneManager.LoadScene("Loading");
             }
         } else if(btnObject.tag.ToString() == "Graveyard") {
             if (CommonData.CheckUseHeart()) {
                 CommonData.UseHeart();
                 CommonData.ResetMapFruitCount();
-                CommonData.stageCurrentName = "Graveyard";
+                CommonData.SetStageCurrent(Common.STAGES.STAGES_GRAVEYAR);
                 SceneManager.LoadScene("Loading");
             }
         } else if(btnObject.tag.ToString() == "DesertValley") {
             if (CommonData.CheckUseHeart()) {
                 CommonData.UseHeart();
                 CommonData.ResetMapFruitCount();
-                CommonData.stageCurrentName = "DesertValley";
+                CommonData.SetStageCurrent(Common.STAGES.STAGES_DESERTVALLEY);
                 SceneManager.LoadScene("Loading");
             }
         }
