@@ -63,10 +63,18 @@ namespace Host {
                 stagePanels.Set(panel, Add(panel, typeof(Image)));
             }
             stagePanels.Set("MaterialButton", Add("MaterialButton", typeof(Button), typeof(Image)).GetComponent<Button>());
+            // The battle's message fades itself out.
+            stagePanels.Set("battleMessage", Add("battleMessage", typeof(Text), typeof(BattleMessage)).GetComponent<Text>());
 
-            GameObject battle = Add("BattleManager", typeof(BattleManager), typeof(AudioSource)).Items("attributeMaterial", Common.ATTRIBUTE_KIND_MAX);
+            // The battle is fought by the campfire (the player stands within its reach, so the rain's
+            // drain is made up while it lasts): the friends in a row, the enemy facing them.
+            GameObject battle = Add("BattleManager", typeof(BattleManager), typeof(AudioSource)).Items("attributeMaterial", Common.ATTRIBUTE_KIND_MAX)
+                .Set("battleBase", Add("battleBase").At(0, 0, 37)).Set("battleBaseMe", Add("battleBaseMe").At(0, 1, 31))
+                .Set("battleBaseEnd", Add("battleBaseEnd").At(0, 1, 29)).Set("battleBaseCamera", Add("battleBaseCamera").At(0, 2, 32))
+                .Set("battleEnemyCamera", Add("battleEnemyCamera").At(0, 1, 40));
+            int slotNum = 0;
             foreach (string slot in new[] { "Ally000", "Ally001", "Ally002", "Enemy000" }) {
-                Add("BattleBase" + slot);
+                Add("BattleBase" + slot).At(slot == "Enemy000" ? 0 : 3 * slotNum++ - 3, 0, slot == "Enemy000" ? 40 : 34);
                 Add("BattleName" + slot, typeof(TextMesh));
                 Add("BattleAttributeIcon" + slot, typeof(MeshRenderer));
                 foreach (string text in new[] { "BattleAttributeText", "BattleHealthText", "BattlePowerText", "BattleHealText" }) {

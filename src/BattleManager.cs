@@ -130,21 +130,26 @@ public class BattleManager : MonoBehaviour
 
         /// <summary>
         /// Finds this slot's scene objects by name plus a three-digit index, for example
-        /// "BattleBaseEnemy" + "002". It destroys any pet model left from an earlier battle so that
-        /// building again does not stack models.
+        /// "BattleBaseEnemy" + "002", on the first build. It destroys any pet model left from an
+        /// earlier battle so that building again does not stack models.
         /// </summary>
         public void InitBattle(string kind, int num)
         {
-            center = GameObject.Find("BattleBase" + kind.ToString() + num.ToString("d3"));
-            name = GameObject.Find("BattleName" + kind.ToString() + num.ToString("d3"));
-            attributeIcon = GameObject.Find("BattleAttributeIcon" + kind.ToString() + num.ToString("d3"));
-            attributeText = GameObject.Find("BattleAttributeText" + kind.ToString() + num.ToString("d3"));
-            healthValue = GameObject.Find("BattleHealthValue" + kind.ToString() + num.ToString("d3"));
-            healthFrame = GameObject.Find("BattleHealthFrame" + kind.ToString() + num.ToString("d3"));
-            healthText = GameObject.Find("BattleHealthText" + kind.ToString() + num.ToString("d3"));
-            powerText = GameObject.Find("BattlePowerText" + kind.ToString() + num.ToString("d3"));
-            healText = GameObject.Find("BattleHealText" + kind.ToString() + num.ToString("d3"));
-            angerParticle = GameObject.Find("BattleAngerParticle" + kind.ToString() + num.ToString("d3"));
+            // Found on the first build only: the objects an earlier battle hid cannot be found by
+            // name again.
+            if(center == null)
+            {
+                center = GameObject.Find("BattleBase" + kind.ToString() + num.ToString("d3"));
+                name = GameObject.Find("BattleName" + kind.ToString() + num.ToString("d3"));
+                attributeIcon = GameObject.Find("BattleAttributeIcon" + kind.ToString() + num.ToString("d3"));
+                attributeText = GameObject.Find("BattleAttributeText" + kind.ToString() + num.ToString("d3"));
+                healthValue = GameObject.Find("BattleHealthValue" + kind.ToString() + num.ToString("d3"));
+                healthFrame = GameObject.Find("BattleHealthFrame" + kind.ToString() + num.ToString("d3"));
+                healthText = GameObject.Find("BattleHealthText" + kind.ToString() + num.ToString("d3"));
+                powerText = GameObject.Find("BattlePowerText" + kind.ToString() + num.ToString("d3"));
+                healText = GameObject.Find("BattleHealText" + kind.ToString() + num.ToString("d3"));
+                angerParticle = GameObject.Find("BattleAngerParticle" + kind.ToString() + num.ToString("d3"));
+            }
 
             if(petObject != null)
             {
