@@ -44,20 +44,5 @@ namespace Host {
             Add("MessageContents", typeof(MessageContents)).Items("msgText", 10);
             Fill();
         }
-
-        /// <summary>A mission animal: its two behaviours disabled until the code enables one, and its level label.</summary>
-        static GameObject AnimalPrefab(string name) {
-            GameObject animal = EngineLoop.Prefab(name);
-            foreach (System.Type t in new[] { typeof(PetMainAction), typeof(PetBattleAction) }) {
-                ((Behaviour)animal.AddComponent(t)).enabled = false;
-            }
-            animal.AddComponent(typeof(Animator));
-            animal.AddComponent(typeof(Rigidbody));
-            animal.AddComponent(typeof(Collider));
-            GameObject level = EngineLoop.Prefab("levelText");
-            level.AddComponent(typeof(TextMesh));
-            level.transform.parent = animal.transform;
-            return animal.Set("levelText", level);
-        }
     }
 }

@@ -35,7 +35,11 @@ namespace Host {
             GameObject portal = Add("TeleportNextTrigger", typeof(TeleportNextTrigger), typeof(Collider)).At(0, 0, -20).Set("stage", next);
             Add("TeleportNext", typeof(TeleportNext)).At(0, 0, -22);
 
-            GameObject box = Add("Box", typeof(Box), typeof(Collider)).At(20, 0, -20);
+            // The box opens when its swinging marker is stopped inside the safe window, 0.4 to 0.6.
+            GameObject safe = Add("boxBaseSafe");
+            safe.GetComponent<RectTransform>().anchorMin = new Vector2(0.4f, 0);
+            safe.GetComponent<RectTransform>().anchorMax = new Vector2(0.6f, 1);
+            GameObject box = Add("Box", typeof(Box), typeof(Collider)).At(20, 0, -20).Set("boxBaseSafe", safe);
             GameObject holdTrap = Add("HoldTrap", typeof(HoldTrap), typeof(AudioSource), typeof(Collider)).At(-20, 0, -20);
             GameObject stagePanels = Add("StagePanels", typeof(StagePanels), typeof(AudioSource))
                 .Items("battleButton", Common.BATTLE_RHYTHM_CIRCLE_MAX, (item, i) => item.AddComponent(typeof(BattleButton)).gameObject.Set("order", i))
@@ -53,10 +57,18 @@ namespace Host {
                 stagePanels.Set(panel, Add(panel, typeof(Image)));
             }
             stagePanels.Set("MaterialButton", Add("MaterialButton", typeof(Button), typeof(Image)).GetComponent<Button>());
+            // The battle's message fades itself out.
+            stagePanels.Set("battleMessage", Add("battleMessage", typeof(Text), typeof(BattleMessage)).GetComponent<Text>());
 
-            GameObject battle = Add("BattleManager", typeof(BattleManager), typeof(AudioSource)).Items("attributeMaterial", Common.ATTRIBUTE_KIND_MAX);
+            // The battle is fought by the campfire (the player stands within its reach, so the rain's
+            // drain is made up while it lasts): the friends in a row, the enemy facing them.
+            GameObject battle = Add("BattleManager", typeof(BattleManager), typeof(AudioSource)).Items("attributeMaterial", Common.ATTRIBUTE_KIND_MAX)
+                .Set("battleBase", Add("battleBase").At(0, 0, 37)).Set("battleBaseMe", Add("battleBaseMe").At(0, 1, 31))
+                .Set("battleBaseEnd", Add("battleBaseEnd").At(0, 1, 29)).Set("battleBaseCamera", Add("battleBaseCamera").At(0, 2, 32))
+                .Set("battleEnemyCamera", Add("battleEnemyCamera").At(0, 1, 40));
+            int slotNum = 0;
             foreach (string slot in new[] { "Ally000", "Ally001", "Ally002", "Enemy000" }) {
-                Add("BattleBase" + slot);
+                Add("BattleBase" + slot).At(slot == "Enemy000" ? 0 : 3 * slotNum++ - 3, 0, slot == "Enemy000" ? 40 : 34);
                 Add("BattleName" + slot, typeof(TextMesh));
                 Add("BattleAttributeIcon" + slot, typeof(MeshRenderer));
                 foreach (string text in new[] { "BattleAttributeText", "BattleHealthText", "BattlePowerText", "BattleHealText" }) {
@@ -81,7 +93,8 @@ namespace Host {
             Add("Tornado", typeof(Tornado), typeof(AudioSource), typeof(Collider)).At(20, 0, 20)
                 .Set("moveFrom", Add("moveFrom").At(20, 0, 20)).Set("moveTo", Add("moveTo").At(20, 0, 30));
             Add("throwDown", typeof(throwDown), typeof(Collider)).At(10, 0, -10);
-            Add("DropingTile", typeof(DropingTile), typeof(Rigidbody), typeof(Collider)).At(-10, 0, -10);
+            // The tile hangs until it is stepped on.
+            Add("DropingTile", typeof(DropingTile), typeof(Rigidbody), typeof(Collider)).At(-10, 0, -10).GetComponent<Rigidbody>().useGravity = false;
             Add("MovingTile", typeof(MovingTile), typeof(Collider)).At(-10, 0, 10).Set("moveTo", new Vector3(-10, 0, 20));
             Add("Potions", typeof(Potions), typeof(Collider)).At(10, 0, 10).Set("potionCount", 10);
             int fruitObject = 0;

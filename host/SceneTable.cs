@@ -13,6 +13,12 @@ namespace Host {
             EngineLoop.Scenes["Main"] = Main;
             EngineLoop.Scenes["Collect"] = Collect;
             EngineLoop.Scenes["House"] = House;
+            EngineLoop.Scenes["Melloween"] = Melloween;
+            EngineLoop.Scenes["Woodia"] = Woodia;
+            EngineLoop.Scenes["Bambaba"] = Bambaba;
+            EngineLoop.Scenes["Wizrock"] = Wizrock;
+            EngineLoop.Scenes["Graveyard"] = Graveyard;
+            EngineLoop.Scenes["DesertValley"] = DesertValley;
             EngineLoop.Prefabs = Prefab;
         }
 
@@ -34,12 +40,7 @@ namespace Host {
             if (path == Common.GetFurnitureKindPrefabs(Common.GetFurnitureKindNum(name))) {
                 return EngineLoop.Prefab(name);
             }
-            foreach (Common.MissionAnimalInfo animal in Common.MISSION_ANIMAL_INFO) {
-                if (path == animal.GetPrefebs()) {
-                    return AnimalPrefab(name);
-                }
-            }
-            return null;
+            return AnimalPrefab(path);
         }
     }
 }

@@ -28,9 +28,9 @@ namespace Tests {
             return JsonUtility.FromJson<MaterialInfo>(CommonAES.AESDecrypt256(File.ReadAllText(game.SaveFile), CommonAES.AESExam()));
         }
 
-        /// <summary>The game asked for the scene: through Loading, or straight (a scene not yet in the build).</summary>
+        /// <summary>The game asked for the scene: through Loading, or straight.</summary>
         static void Asked(Game game, string scene) {
-            Assert.Contains(game.Lines, l => l == "[scene] requested " + scene || l == "[scene] " + scene || l.StartsWith("[error] Scene '" + scene + "'"));
+            Assert.Contains(game.Lines, l => l == "[scene] requested " + scene || l == "[scene] " + scene);
         }
 
         static MainPanels Panels { get { return GameObject.Find("MainPanels").GetComponent<MainPanels>(); } }
@@ -254,8 +254,11 @@ namespace Tests {
 
                 string[] maps = { "Bambaba", "DesertValley", "Graveyard", "Melloween", "Wizrock", "Woodia" };
                 for (int i = 0; i < maps.Length; i++) {
-                    game.Run("press MapList00" + (i + 1) + ".OnClick", "frames 1");
-                    Asked(game, maps[i]);
+                    game.Run("press MapList00" + (i + 1) + ".OnClick");
+                    game.RunUntilScene(maps[i], 1);
+                    SceneManager.LoadScene("Main");
+                    game.RunUntilScene("Main", 1);
+                    game.Run("frames 1");
                 }
                 game.Run("key escape");
                 Assert.True(Panels.quitPanel.activeSelf);
