@@ -13,12 +13,15 @@ namespace Host {
             EngineLoop.Scenes["Main"] = Main;
             EngineLoop.Scenes["Collect"] = Collect;
             EngineLoop.Scenes["House"] = House;
-            EngineLoop.Scenes["Melloween"] = Melloween;
-            EngineLoop.Scenes["Woodia"] = Woodia;
-            EngineLoop.Scenes["Bambaba"] = Bambaba;
-            EngineLoop.Scenes["Wizrock"] = Wizrock;
-            EngineLoop.Scenes["Graveyard"] = Graveyard;
-            EngineLoop.Scenes["DesertValley"] = DesertValley;
+            // The six stages: the stage base, each with the stage after it (DesertValley's leads home).
+            for (int i = Common.STAGE_KIND_MIN; i < Common.STAGE_KIND_MAX; i++) {
+                Common.STAGES stage = (Common.STAGES)i;
+                Common.STAGES next = i + 1 < Common.STAGE_KIND_MAX ? stage + 1 : Common.STAGES.STAGES_MAIN;
+                EngineLoop.Scenes[Common.GetStageKindName(stage)] = () => {
+                    StageBase(stage, next);
+                    Fill();
+                };
+            }
             EngineLoop.Prefabs = Prefab;
         }
 

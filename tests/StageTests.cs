@@ -1,4 +1,3 @@
-using Host;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -330,12 +329,10 @@ namespace Tests {
                 game.Launch();
                 game.Run("seconds 13");
                 Assert.Equal(Common.STAGES.STAGES_MAIN, CommonData.GetStageCurrentNum());
-                // The house's menu (scene House is another's work): its stage button for Melloween.
-                GameObject menu = SceneBuilder.Add("MainContents", typeof(MainContents), typeof(AudioSource));
-                SceneBuilder.Fill(new[] { menu }, EngineLoop.Blank);
-                SceneBuilder.Add("StageButton").Tag("Melloween");
+                game.Run("frames 1", "trigger BuildEnter CharacterPlayer");
+                game.RunUntilScene("House");
                 game.Lines.Clear();
-                game.Run("frames 1", "press MainContents.OnClickStageButton StageButton");
+                game.Run("frames 1", "press MainContents.OnClickStageButton MelloweenButton");
                 Assert.Equal(4, CommonData.saveData.heart);
                 game.RunUntilScene("Melloween");
                 game.Run("frames 2", "press StagePanels.OnMissionCancel", "seconds 1.5");
