@@ -25,7 +25,6 @@ namespace UnityEngine {
 
     /// <summary>Input state, set by the host for each frame. Mouse button 0 is "Fire1".</summary>
     public static class Input {
-        static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         static Touch[] touches = new Touch[0];
         static bool buttonDown, button, buttonUp, escape;
 
@@ -33,7 +32,8 @@ namespace UnityEngine {
         public static bool GetButtonDown(string buttonName) { return buttonName == "Fire1" && buttonDown; }
         public static bool GetButton(string buttonName) { return buttonName == "Fire1" && button; }
         public static bool GetButtonUp(string buttonName) { return buttonName == "Fire1" && buttonUp; }
-        public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0f; }
+        /// <summary>No host command moves a stick, so every axis rests at 0.</summary>
+        public static float GetAxis(string axisName) { return 0f; }
         public static bool GetKey(KeyCode key) { return key == KeyCode.Escape && escape; }
         public static int touchCount { get { return touches.Length; } }
         public static Touch GetTouch(int index) { return touches[index]; }
@@ -48,10 +48,7 @@ namespace UnityEngine {
             touches = touching;
         }
 
-        public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
-
         internal static void Clear() {
-            axes.Clear();
             Set(Vector3.zero, false, false, false, false);
         }
     }

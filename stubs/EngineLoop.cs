@@ -34,7 +34,6 @@ namespace UnityEngine {
         public static string DataFolder = "data";
         public static bool QuitRequested { get; internal set; }
         public static string SceneName { get { return current.name; } }
-        public static int FrameCount { get { return frame; } }
 
         /// <summary>Starts again from nothing, as a new process would.</summary>
         public static void Reset(string dataFolder) {
@@ -57,9 +56,7 @@ namespace UnityEngine {
             Input.Clear();
         }
 
-        public static void LoadFirstScene(string name) {
-            ChangeScene(name);
-        }
+        public static void LoadFirstScene(string name) { ChangeScene(name); }
 
         public static IEnumerable<GameObject> Objects { get { return current.objects.ToArray(); } }
 
