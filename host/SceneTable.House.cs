@@ -5,6 +5,9 @@ using static Host.SceneBuilder;
 namespace Host {
 
     public static partial class SceneTable {
+        static readonly string[] houseViews = { "stageScrollView", "inventoryScrollView", "missionScrollView", "completeView", "petScrollView",
+            "storeScrollView", "storeBuyHeartPanel", "storeBuyPotionPanel", "buildScrollView", "tileScrollView", "wallScrollView",
+            "furnitureScrollView", "furnitureControll", "interiorTabs" };
         static readonly string[] HouseStageButtons = { "Melloween", "Woodia", "Bambaba", "Wizrock", "Graveyard", "DesertValley" };
 
         // The floor of the room is at height 4 around the furniture grid (x and z 10 to 15). The
@@ -43,6 +46,13 @@ namespace Host {
             Add("StagePanels", typeof(StagePanels)).Set("MaterialButton", material).Inactive();
             Add("MessageContents", typeof(MessageContents)).Items("msgText", 10);
             Fill();
+            // The menu's views and the interior's start closed, as their close handlers leave them.
+            foreach (string view in houseViews) {
+                Player.Named("MainContents").Get<GameObject>(view).SetActive(false);
+            }
+            foreach (string view in new[] { "interiorTabs", "furnitureScrollView", "furnitureControll" }) {
+                Player.Named("InteriorContents").Get<GameObject>(view).SetActive(false);
+            }
         }
     }
 }

@@ -35,7 +35,7 @@ namespace Tests {
         public void TheDoorsSwapOutsideAndInsideAndEveryWayOutLeadsToMain() {
             using (Game game = Enter()) {
                 House house = game.Find<House>("House");
-                // The menu's views start open, which shows the inside; closing them shows the outside.
+                // With the menu closed the outside shows.
                 game.Run("press MainContents.OnClickCloseTab", "frames 1");
                 Assert.True(house._build.activeSelf);
                 Assert.False(house._interior.activeSelf);
@@ -67,6 +67,7 @@ namespace Tests {
                 Transform character = game.Find<Transform>("MainCharacter");
                 Vector3 ground = game.Find<Transform>("Ground").position;
                 Vector3 start = character.position;
+                game.Run("press InteriorContents.OnClicFurnitureTab", "seconds 0.5");
                 Assert.True(game.Find<InteriorContents>("InteriorContents").furnitureScrollView.activeSelf);
                 game.Run("tap 375 667", "seconds 2");
                 Assert.Equal(start, character.position);
@@ -82,7 +83,7 @@ namespace Tests {
             using (Game game = Enter()) {
                 Transform target = game.Find<Transform>("CameraTarget");
                 MainCamera camera = game.Find<MainCamera>("MainCamera");
-                game.Run("press InteriorContents.OnClicFurnitureTab", "drag 375 667 675 667 30");
+                game.Run("drag 375 667 675 667 30");
                 Assert.True(target.position.x < 12.5f - 2f);
                 Assert.Equal(9.5f, target.position.z, 3);
                 Assert.Equal(target.position.x, camera.transform.position.x, 3);
@@ -175,11 +176,12 @@ namespace Tests {
         public void TheMenuTabsTheHeartRefillThePotionStoreAndAStageButton() {
             using (Game game = Enter()) {
                 MainContents menu = game.Find<MainContents>("MainContents");
-                // The views start open, so the first press closes them all.
-                game.Run("press MainContents.OnClickStageTab");
                 Assert.False(menu.stageScrollView.activeSelf || menu.storeScrollView.activeSelf);
                 game.Run("press MainContents.OnClickStageTab");
                 Assert.True(menu.stageScrollView.activeSelf);
+                game.Run("press MainContents.OnClickStageTab");
+                Assert.False(menu.stageScrollView.activeSelf);
+                game.Run("press MainContents.OnClickStageTab");
                 game.Run("press MainContents.OnClickStoreTab");
                 Assert.False(menu.stageScrollView.activeSelf);
                 Assert.True(menu.storeScrollView.activeSelf);
@@ -241,6 +243,10 @@ namespace Tests {
                 Assert.False(popup.gameObject.activeSelf);
                 Assert.True(menu.completeView.activeSelf);
                 Assert.Equal("Thank you!", menu.completeSpeechText.text);
+                game.Run("seconds 1");
+                Assert.True(menu.completeView.activeSelf);
+                game.Run("seconds 3");
+                Assert.False(menu.completeView.activeSelf);
                 Assert.Equal(0, CommonData.GetFruitCount(fruit));
                 Assert.Equal(count, Saved(game).point);
                 Assert.Equal(3, Saved(game).petEnable.Count(e => e));
