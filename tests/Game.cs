@@ -67,6 +67,11 @@ namespace Tests {
 
         public string SaveFile { get { return Path.Combine(Data, "savefile"); } }
 
+        /// <summary>The save file on disk, decrypted.</summary>
+        public MaterialInfo Saved() {
+            return JsonUtility.FromJson<MaterialInfo>(CommonAES.AESDecrypt256(File.ReadAllText(SaveFile), CommonAES.AESExam()));
+        }
+
         /// <summary>No frame of the run threw.</summary>
         public void NoErrors() { Assert.DoesNotContain(Lines, l => l.StartsWith("[error]")); }
 

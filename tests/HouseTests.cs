@@ -25,9 +25,6 @@ namespace Tests {
             return game;
         }
 
-        static MaterialInfo Saved(Game game) {
-            return JsonUtility.FromJson<MaterialInfo>(CommonAES.AESDecrypt256(File.ReadAllText(game.SaveFile), CommonAES.AESExam()));
-        }
 
         static GameObject Piece(string kind) { return EngineLoop.Objects.SingleOrDefault(o => o.name == kind + "(Clone)"); }
 
@@ -112,7 +109,7 @@ namespace Tests {
                     "press HouseFurnitures.OnInteriorFurnitureLeftUp", "press HouseFurnitures.OnInteriorFurnitureOk", "frames 1");
                 Assert.Equal(new Vector3(12, 4, 12), Piece("FurnitureDeck004").transform.position);
                 Assert.Equal("In use", furnitures.interiorText[0].text);
-                Assert.True(Saved(game).furnitureUse[0]);
+                Assert.True(game.Saved().furnitureUse[0]);
 
                 game.Launch();
                 Enter(game);
@@ -120,8 +117,8 @@ namespace Tests {
                 Assert.Equal(new Vector3(12, 4, 12), Piece("FurnitureDeck004").transform.position);
                 game.Run("press HouseFurnitures.OnInteriorFurniture 0", "press HouseFurnitures.OnInteriorFurnitureSkim", "frames 1");
                 Assert.Null(Piece("FurnitureDeck004"));
-                Assert.False(Saved(game).furnitureUse[0]);
-                Assert.True(Saved(game).furnitureEnable[0]);
+                Assert.False(game.Saved().furnitureUse[0]);
+                Assert.True(game.Saved().furnitureEnable[0]);
 
                 game.Run("press HouseFurnitures.OnInteriorFurniture 1", "press HouseFurnitures.OnInteriorFurnitureTrash");
                 Assert.True(furnitures.furnitureDeletePanel.activeSelf);
@@ -130,7 +127,7 @@ namespace Tests {
                 Assert.False(furnitures.furnitureDeletePanel.activeSelf);
                 Assert.False(furnitures.interiorFurniturePanel[1].activeSelf);
                 Assert.Null(Piece("FurnitureChair000"));
-                Assert.False(Saved(game).furnitureEnable[1]);
+                Assert.False(game.Saved().furnitureEnable[1]);
                 game.NoErrors();
             }
         }
@@ -200,15 +197,15 @@ namespace Tests {
                 Assert.Contains("[msg] Not enough potions.", game.Lines);
                 CommonData.saveData.posion = 60;
                 game.Run("press MainContents.OnClickStoreBuyHeartOK");
-                Assert.Equal(5, Saved(game).heart);
-                Assert.Equal(10, Saved(game).posion);
+                Assert.Equal(5, game.Saved().heart);
+                Assert.Equal(10, game.Saved().posion);
                 Assert.False(menu.storeBuyHeartPanel.activeSelf);
                 game.Run("press MainContents.OnClickStoreTabPotion 0", "frames 1");
                 Assert.Contains(game.Lines, l => l.StartsWith("[log] OnPurchaseFailed: FAIL. Product: 'com.cyvovio.rainyspell.potion200'"));
                 Assert.Equal(10, CommonData.saveData.posion);
                 game.NoErrors();
                 game.Run("press MainContents.OnClickStageButton MelloweenButton", "frames 2");
-                Assert.Equal(4, Saved(game).heart);
+                Assert.Equal(4, game.Saved().heart);
                 Assert.Equal("Loading", EngineLoop.SceneName);
                 Assert.Contains("[scene] requested Melloween", game.Lines);
             }
@@ -248,8 +245,8 @@ namespace Tests {
                 game.Run("seconds 3");
                 Assert.False(menu.completeView.activeSelf);
                 Assert.Equal(0, CommonData.GetFruitCount(fruit));
-                Assert.Equal(count, Saved(game).point);
-                Assert.Equal(3, Saved(game).petEnable.Count(e => e));
+                Assert.Equal(count, game.Saved().point);
+                Assert.Equal(3, game.Saved().petEnable.Count(e => e));
                 game.NoErrors();
             }
         }

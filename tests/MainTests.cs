@@ -24,9 +24,6 @@ namespace Tests {
 
         static string Msg(string key) { return "[msg] " + CommonData.languageManager.GetTextValue(key); }
 
-        static MaterialInfo Saved(Game game) {
-            return JsonUtility.FromJson<MaterialInfo>(CommonAES.AESDecrypt256(File.ReadAllText(game.SaveFile), CommonAES.AESExam()));
-        }
 
         /// <summary>The game asked for the scene: through Loading, or straight.</summary>
         static void Asked(Game game, string scene) {
@@ -60,7 +57,7 @@ namespace Tests {
                 Assert.Equal(4, CommonData.saveData.heart);
                 Assert.Equal(Common.STAGES.STAGES_MELLOWEEN, CommonData.GetStageCurrentNum());
                 Assert.True(CommonData.CheckMissionExists());
-                Assert.Equal(4, Saved(game).heart);
+                Assert.Equal(4, game.Saved().heart);
                 game.Run("frames 3");
                 Asked(game, "Melloween");
             }
@@ -95,7 +92,7 @@ namespace Tests {
                 Assert.Equal(0, CommonData.saveData.posion);
                 Assert.Equal(Common.STAGES.STAGES_GRAVEYAR, CommonData.GetStageCurrentNum());
                 Assert.True(CommonData.CheckMissionExists());
-                Assert.Equal(0, Saved(game).posion);
+                Assert.Equal(0, game.Saved().posion);
                 game.Run("frames 3");
                 Asked(game, "Graveyard");
             }
@@ -118,7 +115,7 @@ namespace Tests {
                 game.Run("press MainPanels.OnClickStoreBuyHeartOK");
                 Assert.Contains(Msg("Msg.HeartRefillSuccess"), game.Lines);
                 Assert.False(Panels.storeBuyHeartPanel.activeSelf);
-                MaterialInfo saved = Saved(game);
+                MaterialInfo saved = game.Saved();
                 Assert.Equal(5, saved.heart);
                 Assert.Equal(10, saved.posion);
                 game.NoErrors();
@@ -147,7 +144,7 @@ namespace Tests {
                 game.Run("press MainPanels.OnClickStoreTabPotion 1", "frames 1");
                 Assert.False(Panels.purchaserPanel.activeSelf);
                 Assert.Equal(520, CommonData.saveData.posion);
-                Assert.Equal(520, Saved(game).posion);
+                Assert.Equal(520, game.Saved().posion);
                 game.NoErrors();
             }
         }
@@ -201,10 +198,10 @@ namespace Tests {
                 Assert.False(Panels.petSelectAttributeImageRed.gameObject.activeSelf);
 
                 game.Run("press MainPanels.OnPetMount");
-                Assert.True(Saved(game).petUse[0]);
+                Assert.True(game.Saved().petUse[0]);
                 Assert.True(Panels.petUnmountButton.gameObject.activeSelf);
                 game.Run("press MainPanels.OnPetUnmount");
-                Assert.False(Saved(game).petUse[0]);
+                Assert.False(game.Saved().petUse[0]);
 
                 game.Run("press MainPanels.OnPetMerge");
                 Assert.Equal(Common.PET_WANDER_CENTER, focus.position);
@@ -216,7 +213,7 @@ namespace Tests {
                 UnityEngine.Random.InitState(1);
                 game.Run("press MainPanels.OnPetMergeOk", "frames 1");
                 Assert.Contains(Msg("Msg.CombineSuccess"), game.Lines);
-                MaterialInfo saved = Saved(game);
+                MaterialInfo saved = game.Saved();
                 Assert.Equal(2, saved.petLevel[0]);
                 Assert.False(saved.petEnable[1]);
                 Assert.Equal(95, saved.posion);
@@ -227,7 +224,7 @@ namespace Tests {
                 Assert.Equal("+3", Panels.petDeletePriceText.text);
                 game.Run("press MainPanels.OnPetDeleteOk", "frames 1");
                 Assert.Contains(Msg("Msg.RemoveFriendSuccess"), game.Lines);
-                Assert.Equal(98, Saved(game).posion);
+                Assert.Equal(98, game.Saved().posion);
                 Assert.Equal(1, CommonData.GetPetCnt());
                 Assert.Equal("Select a friend.", Panels.petSelectNameText.text);
                 game.NoErrors();
@@ -309,7 +306,7 @@ namespace Tests {
                 CommonData.saveData.heartChargeTimestamp -= 10;
                 game.Run("frames 1");
                 Assert.Equal(4, CommonData.saveData.heart);
-                Assert.Equal(4, Saved(game).heart);
+                Assert.Equal(4, game.Saved().heart);
                 CommonData.saveData.heartChargeTimestamp -= 5000;
                 game.Run("frames 3");
                 Assert.Equal(5, CommonData.saveData.heart);
@@ -351,7 +348,7 @@ namespace Tests {
                 Assert.Contains(CommonData.languageManager.GetTextValue("Msg.PartyIsFull"), CommonData.msgString);
                 Assert.True(CommonData.CheckPetMergeUse(1));
                 Assert.True(CommonData.UnmountPet(1) && CommonData.MountPet(3));
-                Assert.Equal(new[] { true, false, true, true }, Saved(game).petUse[..4]);
+                Assert.Equal(new[] { true, false, true, true }, game.Saved().petUse[..4]);
 
                 for (int i = 5; i >= 1; i--) {
                     Assert.True(CommonData.TrashPet(i));
@@ -359,7 +356,7 @@ namespace Tests {
                 Assert.Equal(15 + 5 * 3, CommonData.saveData.posion);
                 Assert.False(CommonData.TrashPet(0));
                 Assert.Contains(CommonData.languageManager.GetTextValue("Msg.FriendRemoveFail"), CommonData.msgString);
-                Assert.Equal(1, Saved(game).GetPetCnt());
+                Assert.Equal(1, game.Saved().GetPetCnt());
             }
         }
     }

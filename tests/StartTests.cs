@@ -91,8 +91,7 @@ namespace Tests {
                 Assert.True(File.Exists(game.SaveFile + "0.0.0.0"));
                 Assert.Equal("1.0.1.0", CommonData.saveData.GetVersion());
                 Assert.Equal(2, CommonData.GetPetCnt());
-                string saved = CommonAES.AESDecrypt256(File.ReadAllText(game.SaveFile), CommonAES.AESExam());
-                Assert.Equal("1.0.1.0", JsonUtility.FromJson<MaterialInfo>(saved).GetVersion());
+                Assert.Equal("1.0.1.0", game.Saved().GetVersion());
             }
         }
     }
