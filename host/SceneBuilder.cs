@@ -32,6 +32,14 @@ namespace Host {
             return go;
         }
 
+        /// <summary>Starts the objects of the fields named inactive (after Fill has made them).</summary>
+        public static GameObject Closed(this GameObject go, params string[] fields) {
+            foreach (string field in fields) {
+                go.Get<GameObject>(field).SetActive(false);
+            }
+            return go;
+        }
+
         /// <summary>Sets the field on the object's first component that has it.</summary>
         public static GameObject Set(this GameObject go, string field, object value) {
             foreach (Component c in EngineLoop.ComponentsOf(go)) {

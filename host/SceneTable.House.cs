@@ -47,12 +47,8 @@ namespace Host {
             Add("MessageContents", typeof(MessageContents)).Items("msgText", 10);
             Fill();
             // The menu's views and the interior's start closed, as their close handlers leave them.
-            foreach (string view in houseViews) {
-                Player.Named("MainContents").Get<GameObject>(view).SetActive(false);
-            }
-            foreach (string view in new[] { "interiorTabs", "furnitureScrollView", "furnitureControll" }) {
-                Player.Named("InteriorContents").Get<GameObject>(view).SetActive(false);
-            }
+            Player.Named("MainContents").Closed(houseViews);
+            Player.Named("InteriorContents").Closed("interiorTabs", "furnitureScrollView", "furnitureControll");
         }
     }
 }

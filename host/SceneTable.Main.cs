@@ -43,9 +43,7 @@ namespace Host {
                 Add(name, typeof(MapList)).Tag(name);
             }
             Fill();
-            foreach (string popup in mainPopups) {
-                panels.Get<GameObject>(popup).SetActive(false);
-            }
+            panels.Closed(mainPopups);
         }
     }
 }

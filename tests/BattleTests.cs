@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Tests.StageTests;
 
 namespace Tests {
 
@@ -15,8 +16,6 @@ namespace Tests {
         }
 
         static BattleManager Battle { get { return GameObject.Find("BattleManager").GetComponent<BattleManager>(); } }
-
-        static bool Active(string name) { return Host.Player.Named(name).activeSelf; }
 
         static string Message(Game game) { return game.Find<Text>("battleMessage").text; }
 

@@ -18,7 +18,7 @@ namespace Tests {
 
         static Transform Player { get { return GameObject.Find("CharacterPlayer").transform; } }
 
-        static bool Active(string name) { return Host.Player.Named(name).activeSelf; }
+        internal static bool Active(string name) { return Host.Player.Named(name).activeSelf; }
 
         [Fact]
         public void TheHudShowsTheStageAndItsFruitsLeftAndAFruitIsCollected() {
