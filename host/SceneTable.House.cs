@@ -17,8 +17,14 @@ namespace Host {
             Add("House", typeof(House));
             GameObject store = Add("storeScrollView", typeof(StoreScrollView))
                 .Items("IAPButtons", 5).Items("productName", 5).Items("productCount", 5).Items("productPrice", 5);
-            Add("MainContents", typeof(MainContents), typeof(AudioSource)).Set("storeScrollView", store);
-            Add("InteriorContents", typeof(InteriorContents), typeof(AudioSource));
+            // The interior drives the menu's own list panels, so either handler opens one list.
+            GameObject main = Add("MainContents", typeof(MainContents), typeof(AudioSource)).Set("storeScrollView", store);
+            GameObject interior = Add("InteriorContents", typeof(InteriorContents), typeof(AudioSource));
+            foreach (string field in new[] { "interiorTabs", "mainPanel", "furnitureScrollView", "furnitureControll" }) {
+                GameObject panel = Add(field);
+                main.Set(field, panel);
+                interior.Set(field, panel);
+            }
             // Each entry of the furniture list holds its button, name, image and status text.
             GameObject furnitures = Add("HouseFurnitures", typeof(HouseFurnitures)).Items("interiorFurniturePanel", 20);
             GameObject[] entries = furnitures.Get<GameObject[]>("interiorFurniturePanel");
@@ -47,8 +53,7 @@ namespace Host {
             Add("MessageContents", typeof(MessageContents)).Items("msgText", 10);
             Fill();
             // The menu's views and the interior's start closed, as their close handlers leave them.
-            Player.Named("MainContents").Closed(houseViews);
-            Player.Named("InteriorContents").Closed("interiorTabs", "furnitureScrollView", "furnitureControll");
+            main.Closed(houseViews);
         }
     }
 }

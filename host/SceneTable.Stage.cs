@@ -56,6 +56,10 @@ namespace Host {
             foreach (string panel in new[] { "endUIBlackpanel", "battlePanel" }) {
                 stagePanels.Set(panel, Add(panel, typeof(Image)));
             }
+            // Give up and Cancel start closed, as StagePanels' own cancel handler leaves them.
+            foreach (string button in new[] { "battleEndGiveupButton", "battleEndCancelButton" }) {
+                stagePanels.Set(button, Add(button, typeof(Button)).Inactive().GetComponent<Button>());
+            }
             stagePanels.Set("MaterialButton", Add("MaterialButton", typeof(Button), typeof(Image)).GetComponent<Button>());
             // The battle's message fades itself out.
             stagePanels.Set("battleMessage", Add("battleMessage", typeof(Text), typeof(BattleMessage)).GetComponent<Text>());
@@ -87,7 +91,7 @@ namespace Host {
             GameObject lightning = EngineLoop.Prefab("Lightning");
             lightning.AddComponent(typeof(MyLightning));
             lightning.AddComponent(typeof(LineRenderer));
-            Add("ThunderLocalCtrl", typeof(ThunderLocalCtrl), typeof(AudioSource)).At(30, 0, 0).Set("Lightningpref", lightning.GetComponent<MyLightning>());
+            Add("ThunderLocalCtrl", typeof(ThunderLocalCtrl), typeof(AudioSource)).At(30, 1, 0).Set("Lightningpref", lightning.GetComponent<MyLightning>());
             GameObject light = Add("DirectionalLight", typeof(DirectionalLightCtrl), typeof(AudioSource), typeof(Light));
             light.Set("theLight", light.GetComponent<Light>());
             Add("Tornado", typeof(Tornado), typeof(AudioSource), typeof(Collider)).At(20, 0, 20)
@@ -97,10 +101,11 @@ namespace Host {
             Add("DropingTile", typeof(DropingTile), typeof(Rigidbody), typeof(Collider)).At(-10, 0, -10).GetComponent<Rigidbody>().useGravity = false;
             Add("MovingTile", typeof(MovingTile), typeof(Collider)).At(-10, 0, 10).Set("moveTo", new Vector3(-10, 0, 20));
             Add("Potions", typeof(Potions), typeof(Collider)).At(10, 0, 10).Set("potionCount", 10);
+            // Five of each of the stage's fruits (missions ask up to five of one), a row of each.
             int fruitObject = 0;
             for (int i = 0; i < Common.FRUIT_KIND_MAX; i++) {
-                if (Common.FRUIT_INFO[i].GetStage() == stage) {
-                    Add("Fruit" + fruitObject, typeof(Fruits), typeof(Collider)).At(5 - 10 * fruitObject++, 0, 5).Set("fruit", (Common.FRUITS)i);
+                for (int j = 0; j < 5 && Common.FRUIT_INFO[i].GetStage() == stage; j++, fruitObject++) {
+                    Add("Fruit" + fruitObject, typeof(Fruits), typeof(Collider)).At(fruitObject < 5 ? 5 : -5, 0, 5 + 2 * j).Set("fruit", (Common.FRUITS)i);
                 }
             }
         }

@@ -306,6 +306,7 @@ public class CommonData :MonoBehaviour {
     public static void SetSettingRotation(bool enable) {
         if (saveData != null) {
             saveData.settingRotation = enable;
+            WriteSaveFile();
         }
     }
     

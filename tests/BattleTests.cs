@@ -185,7 +185,9 @@ namespace Tests {
         [Fact]
         public void GivingUpEndsTheBattle() {
             using (Game game = ToBattle(Common.STAGES.STAGES_MELLOWEEN)) {
-                game.Run("press StagePanels.OnBattleSpeechOk", "seconds 6", "press StagePanels.OnBattleEndButton");
+                game.Run("press StagePanels.OnBattleSpeechOk", "seconds 6");
+                Assert.False(Active("battleEndGiveupButton") || Active("battleEndCancelButton"));
+                game.Run("press StagePanels.OnBattleEndButton");
                 Assert.True(Active("battleEndGiveupButton") && Active("battleEndCancelButton") && !Active("battleEndButton"));
                 game.Run("press StagePanels.OnBattleEndCancelButton");
                 Assert.True(Active("battleEndButton") && !Active("battleEndGiveupButton"));

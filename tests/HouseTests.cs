@@ -64,7 +64,7 @@ namespace Tests {
                 Transform character = game.Find<Transform>("MainCharacter");
                 Vector3 ground = game.Find<Transform>("Ground").position;
                 Vector3 start = character.position;
-                game.Run("press InteriorContents.OnClicFurnitureTab", "seconds 0.5");
+                game.Run("press MainContents.OnClicFurnitureTab", "seconds 0.5");
                 Assert.True(game.Find<InteriorContents>("InteriorContents").furnitureScrollView.activeSelf);
                 game.Run("tap 375 667", "seconds 2");
                 Assert.Equal(start, character.position);
@@ -90,7 +90,7 @@ namespace Tests {
                 game.Run("pinch 100 500", "pinch 100 500", "pinch 100 500");
                 Assert.Equal(MainCamera.MC_DIST_MIN, camera.dist);
                 Vector3 at = target.position;
-                game.Run("press InteriorContents.OnClicFurnitureTab", "drag 375 667 675 967 30", "pinch 500 100");
+                game.Run("press MainContents.OnClicFurnitureTab", "drag 375 667 675 967 30", "pinch 500 100");
                 Assert.Equal(at, target.position);
                 Assert.Equal(MainCamera.MC_DIST_MIN, camera.dist);
                 game.NoErrors();

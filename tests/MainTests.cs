@@ -264,6 +264,7 @@ namespace Tests {
 
                 game.Launch();
                 game.RunUntilScene("Main");
+                Assert.Equal(!rotation, CommonData.GetSettingRotation());
                 game.Run("frames 1", "press MainPanels.OnCollect", "frames 3");
                 Asked(game, "Collect");
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -5,13 +6,19 @@ using Xunit;
 namespace Tests {
 
     public class StageTests {
-        /// <summary>A first launch whose save has reached the stage, entered as the code enters one.</summary>
-        internal static Game ToStage(Common.STAGES stage) {
+        /// <summary>
+        /// A first launch whose save has reached the stage, entered as the code enters one; the
+        /// mission is drawn again until it asks for at least the fruits given.
+        /// </summary>
+        internal static Game ToStage(Common.STAGES stage, int fruits = 0) {
             Game game = new Game();
             game.RunUntilScene("Loading");
             CommonData.SetStage(stage);
             CommonData.SetStageCurrent(stage);
-            CommonData.MakeMission(stage);
+            do {
+                CommonData.DropMission();
+                CommonData.MakeMission(stage);
+            } while (CommonData.GetMissionFruitCnt() < fruits);
             game.RunUntilScene(Common.GetStageKindName(stage));
             return game;
         }
@@ -27,19 +34,19 @@ namespace Tests {
                 Assert.Equal("Graveyard", game.Find<Text>("StageNameText").text);
                 Assert.Equal("FruitsImage/mushroom", game.Find<Image>("fruitImage0").overrideSprite.name);
                 Assert.Equal("FruitsImage/pumpkin", game.Find<Image>("fruitImage1").overrideSprite.name);
-                Assert.Equal("1", game.Find<Text>("fruitCountText0").text);
+                Assert.Equal("5", game.Find<Text>("fruitCountText0").text);
                 Common.FRUITS fruit = game.Find<Fruits>("Fruit0").fruit;
                 game.Run("trigger CharacterPlayer Fruit0", "frames 1");
                 Assert.Null(GameObject.Find("Fruit0"));
                 Assert.Equal(1, CommonData.GetFruitCount(fruit));
-                Assert.Equal(fruit == Common.FRUITS.MUSHROOM ? "0" : "1", game.Find<Text>("fruitCountText0").text);
+                Assert.Equal(fruit == Common.FRUITS.MUSHROOM ? "4" : "5", game.Find<Text>("fruitCountText0").text);
                 game.NoErrors();
             }
         }
 
         [Fact]
         public void TheMissionAnimalAsksForItsFruitAndTheRewardMakesItAFriend() {
-            using (Game game = ToStage(Common.STAGES.STAGES_MELLOWEEN)) {
+            using (Game game = ToStage(Common.STAGES.STAGES_MELLOWEEN, 3)) {
                 game.Run("frames 2");
                 int kind = CommonData.missionAnimalKind;
                 Common.FRUITS fruit = CommonData.GetMissionFruitKind();
@@ -52,9 +59,10 @@ namespace Tests {
                 game.Run("press StagePanels.OnMissionCancel", "frames 1");
                 Assert.False(Active("missionPanel"));
 
-                // The player has gathered all but one of them, then picks up the last on the map.
-                CommonData.IncFruitCount(fruit, need - 1);
-                game.Run("trigger CharacterPlayer " + (game.Find<Fruits>("Fruit0").fruit == fruit ? "Fruit0" : "Fruit1"));
+                // The player picks up as many of the fruit as the animal asks for on the map.
+                foreach (Fruits picked in EngineLoop.Objects.Select(o => o.GetComponent<Fruits>()).Where(f => f != null && f.fruit == fruit).Take(need).ToList()) {
+                    game.Run("trigger CharacterPlayer " + picked.gameObject.name);
+                }
                 Player.position = new Vector3(-18, 1, 1);
                 game.Run("trigger CharacterPlayer MissionAnimalTrigger", "frames 1");
                 Assert.True(Active("missionPanel") && Active("completeButton"));
@@ -162,7 +170,10 @@ namespace Tests {
         public void LightningStunsThePlayerForTwoSecondsAndTheSkyFlashes() {
             using (Game game = ToStage(Common.STAGES.STAGES_MELLOWEEN)) {
                 game.Run("frames 2", "press StagePanels.OnMissionCancel");
-                Player.position = new Vector3(30, 0.2f, 0);
+                // The player walks onto the spot: a tap's push carries it about 3.6 forward.
+                Player.position = new Vector3(30, 1, -3.6f);
+                game.Run("seconds 0.5", "tap 375 700", "seconds 2");
+                Assert.True((Player.position - new Vector3(30, 1, 0)).magnitude < 0.4f);
                 Light sky = game.Find<Light>("DirectionalLight");
                 int bolts = 0;
                 bool flashed = false;
