@@ -41,7 +41,7 @@ namespace Host {
                 case "frames": Frames(int.Parse(w[1])); break;
                 case "seconds": Frames((int)Math.Round(Float(w[1]) * 30)); break;
                 case "tap": Tap(Float(w[1]), Float(w[2])); break;
-                case "drag": Drag(Float(w[1]), Float(w[2]), Float(w[3]), Float(w[4]), int.Parse(w[5])); break;
+                case "drag": Drag(Float(w[1]), Float(w[2]), Float(w[3]), Float(w[4]), int.Parse(w[5]), w.Length > 6 ? int.Parse(w[6]) : 0); break;
                 case "pinch": Pinch(Float(w[1]), Float(w[2])); break;
                 case "key": Key(w[1]); break;
                 case "click": Click(w[1], w.Length > 2 ? int.Parse(w[2]) : 0); break;
@@ -75,13 +75,17 @@ namespace Host {
             Frame(at, false, false, true, false, new Touch(at, TouchPhase.Ended));
         }
 
-        void Drag(float x1, float y1, float x2, float y2, int frames) {
+        /// <summary>A drag, then the finger held still for HOLD frames before it is lifted.</summary>
+        void Drag(float x1, float y1, float x2, float y2, int frames, int hold) {
             Vector3 from = new Vector3(x1, y1, 0);
             Vector3 to = new Vector3(x2, y2, 0);
             Frame(from, true, true, false, false, new Touch(from, TouchPhase.Began));
             for (int i = 1; i <= frames; i++) {
                 Vector3 at = Vector3.Lerp(from, to, (float)i / frames);
                 Frame(at, false, true, false, false, new Touch(at, TouchPhase.Moved));
+            }
+            for (int i = 0; i < hold; i++) {
+                Frame(to, false, true, false, false, new Touch(to, TouchPhase.Stationary));
             }
             Frame(to, false, false, true, false, new Touch(to, TouchPhase.Ended));
         }

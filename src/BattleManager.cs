@@ -894,7 +894,7 @@ public class BattleManager : MonoBehaviour
 
     public void EnableEnemyObject(bool enable, int num)
     {
-        if (Common.CheckPetCollectNum(battleEnemy[num].petNum) && Common.CheckMissionAnimalKind(battleEnemy[num].petKind) && battleEnemy[num].petObject != null)
+        if (Common.CheckMissionAnimalKind(battleEnemy[num].petKind) && battleEnemy[num].petObject != null)
         {
             battleEnemy[num].petObject.SetActive(enable);
         }
@@ -1195,8 +1195,7 @@ public class BattleManager : MonoBehaviour
         for (int battleEnemyCnt = 0; battleEnemyCnt < Common.PET_ENEMY_MAX; battleEnemyCnt++)
         {
             battleEnemy[battleEnemyCnt].InitBattle(@"Enemy", battleEnemyCnt);
-            // Enemies are not collected pets, so petNum stays null. Enemy checks that do test
-            // petNum exclude them.
+            // Enemies are not collected pets, so petNum stays null.
             battleEnemy[battleEnemyCnt].petNum = Common.COLLECT_PET_NULL;
             battleEnemy[battleEnemyCnt].petKind = CommonData.MakeEnemyAnimal(CommonData.stageCurrentEnum);
             battleEnemy[battleEnemyCnt].petLevel = CommonData.GetStageBattleLevel(CommonData.stageCurrentEnum);

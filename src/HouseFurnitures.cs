@@ -119,7 +119,7 @@ public class HouseFurnitures : MonoBehaviour
     {
         int kind = CommonData.GetFurnitureKind(num);
         string path = CommonData.PathFurniturePrefab(kind);
-        if (Common.CheckFurnitureCollectNum(num) && Common.CheckFurnitureKindNum(num) && (path != null && path.Length > 0))
+        if (Common.CheckFurnitureCollectNum(num) && Common.CheckFurnitureKindNum(kind) && (path != null && path.Length > 0))
         {
             bool enable = CommonData.saveData.furnitureEnable[num];
             bool use = CommonData.saveData.furnitureUse[num];

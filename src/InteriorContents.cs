@@ -42,9 +42,7 @@ public class InteriorContents : MonoBehaviour
     {
         if (Common.FLATFORM_NUM == Common.FLATFORMKIND.FLATFORMKIND_ANDROID)
         {
-            // GetKey stays true while held, so the close action can repeat every frame until the
-            // scene loads.
-            if (Input.GetKey(KeyCode.Escape))
+            if (Input.GetKeyDown(KeyCode.Escape))
             {
                 OnClickCloseTab();
             }

@@ -147,6 +147,7 @@ public class MainCamera : MonoBehaviour
 				break;
 				
 			case TouchPhase.Stationary:
+				touchMovedVec = touchMoveVec;
 				break;
 				
 			case TouchPhase.Ended:
@@ -201,6 +202,7 @@ public class MainCamera : MonoBehaviour
 				break;
 				
 			case TouchPhase.Stationary:
+				touchMovedVec2 = touchMoveVec2;
 				break;
 				
 			case TouchPhase.Ended:

@@ -125,8 +125,6 @@ public class MainContents : MonoBehaviour {
 
         // Complete 화면이 사라졌다면, 비활성화
         if (completeOpacity <= 0) {
-            // completeOpacity is never reset in the code shown, so after the first fade any later
-            // activation of the view is hidden on the next frame.
             completeView.SetActive(false);
         } 
     }
@@ -445,6 +443,7 @@ public class MainContents : MonoBehaviour {
 
         // 탭 이동
         missionScrollView.SetActive(false);
+        completeOpacity = 1.0f;
         completeView.SetActive(true);
         RefreshMissionComplete();
     }

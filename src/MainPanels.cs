@@ -227,10 +227,8 @@ public class MainPanels : MonoBehaviour {
 	// UPDATE
 	void Update(){
 		// Only on Android does the Escape key (the system back button) open the quit confirmation.
-		// GetKey stays true while the key is held, so OnQuit runs every frame and replays the
-		// click sound.
 		if (Common.FLATFORM_NUM == Common.FLATFORMKIND.FLATFORMKIND_ANDROID) {
-			if (Input.GetKey (KeyCode.Escape)) {
+			if (Input.GetKeyDown (KeyCode.Escape)) {
 				// 終　了
 				OnQuit ();
 			}
@@ -425,6 +423,7 @@ public class MainPanels : MonoBehaviour {
 		if ((CommonData.CheckUseHeart ()) && (CommonData.CheckUsePotion (_potion))) {
 			CommonData.InitCommonData ();
 			CommonData.UseHeart ();
+			CommonData.DecPotion (_potion);
 			CommonData.SetStageCurrent (_stage);
 			CommonData.DropMission ();
 			CommonData.MakeMission (_stage);

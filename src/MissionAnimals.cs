@@ -54,18 +54,18 @@ public class MissionAnimals : MonoBehaviour
 	{
 		int missionClearAnimalKind = CommonData.GetMissionAnimalKind();
 
-		// Nothing is spawned without a mission or with an invalid animal kind, and then LateUpdate
-		// keeps retrying.
+		// The old animal goes first. Nothing is spawned without a mission or with an invalid
+		// animal kind, and then LateUpdate keeps retrying.
+		if (animalObject != null)
+		{
+			animalObject.SetActive(false);
+			Destroy(animalObject.gameObject);
+			animalObject = null;
+		}
 		if(CommonData.CheckMissionExists() == true && Common.CheckMissionAnimalKind(missionClearAnimalKind) == true)
 		{
             string path = Common.MISSION_ANIMAL_INFO[missionClearAnimalKind].GetPrefebs();
             //--プレハブ読込（シーン上のGameManagerとの混同を避ける為にやむなし）
-            if (animalObject != null)
-            {
-                animalObject.SetActive(false);
-                Destroy(animalObject.gameObject);
-                animalObject = null;
-            }
             animalObject = (GameObject)Instantiate(Resources.Load(path));
 
 			animalObject.transform.parent = this.transform;

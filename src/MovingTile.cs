@@ -22,10 +22,10 @@ public class MovingTile : MonoBehaviour
         if(IsMoving)
         {
             step = movingSpeed * Time.deltaTime;
+            Vector3 from = tr.position;
             tr.position = Vector3.MoveTowards(tr.position, moveTo, step);
-            // The player is moved toward the same world point, not along with the tile, so the two
-            // only meet when both arrive.
-            targetObject.transform.position = Vector3.MoveTowards(targetObject.transform.position, moveTo, step);
+            // The player rides on top: it moves by the tile's own step.
+            targetObject.transform.position += tr.position - from;
             if (tr.position == moveTo)
             {
                 IsMoving = false;

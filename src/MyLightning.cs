@@ -53,10 +53,9 @@ public class MyLightning : MonoBehaviour {
                 currZOffset));
         }
 
-        // Both ends are pinned to the origin, so the bolt leaves and comes back to the spawn
-        // point.
+        // The bolt runs from the spawn point to maxZ, the depth the jitter points lead to.
         lineRenderer.SetPosition(0, new Vector3(0.0f, 0.0f, 0.0f));
-        lineRenderer.SetPosition(numOfSegments - 1, new Vector3(0.0f, 0.0f, 0.0f));
+        lineRenderer.SetPosition(numOfSegments - 1, new Vector3(0.0f, 0.0f, maxZ));
     }
 
     void Update()

@@ -59,6 +59,7 @@ public class PlayerCtrl : MonoBehaviour
 			switch(playerState)
 			{
 			case PlayerState.idle:
+				animator.SetBool("IsWalking", false);
 				break;
 				
 			case PlayerState.walking:

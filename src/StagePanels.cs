@@ -243,6 +243,7 @@ public class StagePanels : MonoBehaviour
                 DisablePanel();
                 endUIContinuePanel.SetActive(true);
                 mainBlurEffect.enabled = true;
+                RefreshCommonDataPopupPanel();
             }
         }
     }
@@ -670,7 +671,7 @@ public class StagePanels : MonoBehaviour
             Color newColor = battlePanel.GetComponent<Image>().color;
             // Fades the alpha toward zero at 1.0 per second, so a 0.5 tint clears in about half a
             // second.
-            newColor.a = Common.safeDataFloatDec(newColor.a, 0.0f, 0.3f, 1.0f*Time.deltaTime);
+            newColor.a = Common.safeDataFloatDec(newColor.a, 0.0f, 1.0f, 1.0f*Time.deltaTime);
             battlePanel.GetComponent<Image>().color = newColor;
         }
     }

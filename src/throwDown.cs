@@ -4,6 +4,7 @@ using System.Collections;
 public class throwDown : MonoBehaviour {
 
     private bool isTouched;
+    private float touchedTime;
 
 	// Use this for initialization
 	void Start () {
@@ -23,6 +24,7 @@ public class throwDown : MonoBehaviour {
             // Knocked down on contact; the coroutine stands the player back up.
             CharacterAni.ModifyState(Common.STATE_FALL);
             this.isTouched = true;
+            this.touchedTime = Time.time;
         }
     }
 
@@ -37,8 +39,11 @@ public class throwDown : MonoBehaviour {
             // 接触中
             if (isTouched)
             {
-                // 1.5秒待機
-                yield return new WaitForSeconds(1.5f);
+                // 最後の接触から1.5秒待機
+                while (this.touchedTime + 1.5f > Time.time)
+                {
+                    yield return null;
+                }
 
                 this.isTouched = false;
                 CharacterAni.ModifyState(Common.STATE_WALK);

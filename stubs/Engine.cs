@@ -26,7 +26,7 @@ namespace UnityEngine {
     /// <summary>Input state, set by the host for each frame. Mouse button 0 is "Fire1".</summary>
     public static class Input {
         static Touch[] touches = new Touch[0];
-        static bool buttonDown, button, buttonUp, escape;
+        static bool buttonDown, button, buttonUp, escape, escapeDown;
 
         public static Vector3 mousePosition { get; private set; }
         public static bool GetButtonDown(string buttonName) { return buttonName == "Fire1" && buttonDown; }
@@ -35,6 +35,8 @@ namespace UnityEngine {
         /// <summary>No host command moves a stick, so every axis rests at 0.</summary>
         public static float GetAxis(string axisName) { return 0f; }
         public static bool GetKey(KeyCode key) { return key == KeyCode.Escape && escape; }
+        /// <summary>True on the first frame of a press only.</summary>
+        public static bool GetKeyDown(KeyCode key) { return key == KeyCode.Escape && escapeDown; }
         public static int touchCount { get { return touches.Length; } }
         public static Touch GetTouch(int index) { return touches[index]; }
 
@@ -44,6 +46,7 @@ namespace UnityEngine {
             buttonDown = down;
             button = held;
             buttonUp = up;
+            escapeDown = escapeKey && !escape;
             escape = escapeKey;
             touches = touching;
         }

@@ -84,6 +84,10 @@ namespace Tests {
                 Assert.True(target.position.x < 12.5f - 2f);
                 Assert.Equal(9.5f, target.position.z, 3);
                 Assert.Equal(target.position.x, camera.transform.position.x, 3);
+                // A finger held still after the drag does not go on panning.
+                float dragged = 12.5f - target.position.x;
+                game.Run("drag 375 667 675 667 30 30");
+                Assert.Equal(12.5f - 2 * dragged, target.position.x, 3);
                 game.Run("pinch 500 100", "pinch 500 100", "pinch 500 100", "frames 10");
                 Assert.Equal(MainCamera.MC_DIST_MAX, camera.dist);
                 Assert.Equal(MainCamera.MC_HEIGHT_MAX, camera.height);
@@ -247,6 +251,11 @@ namespace Tests {
                 Assert.Equal(0, CommonData.GetFruitCount(fruit));
                 Assert.Equal(count, game.Saved().point);
                 Assert.Equal(3, game.Saved().petEnable.Count(e => e));
+                // The next mission completed shows the view again.
+                CommonData.MakeMission(Common.STAGES.STAGES_MELLOWEEN);
+                CommonData.IncFruitCount(CommonData.GetMissionFruitKind(), CommonData.GetMissionFruitCnt());
+                game.Run("press MainContents.OnClickMissionComplete", "frames 1");
+                Assert.True(menu.completeView.activeSelf);
                 game.NoErrors();
             }
         }

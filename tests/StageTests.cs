@@ -71,6 +71,8 @@ namespace Tests {
                 Assert.Equal(need + " / " + need, game.Find<Text>("FruitCountTexts0").text);
 
                 game.Run("press StagePanels.OnMissionComplete", "frames 1");
+                // The animal joins the player and leaves the map.
+                Assert.Null(GameObject.Find(animal.name));
                 Assert.Equal(0, CommonData.GetFruitCount(fruit));
                 Assert.Equal(need, CommonData.saveData.point);
                 Assert.Equal(3, CommonData.GetPetCnt());
@@ -184,6 +186,10 @@ namespace Tests {
                 }
                 Assert.Equal(2, bolts);
                 game.Run("frames 1");
+                // Each bolt ends 8 along its length, not back at its spawn point.
+                foreach (GameObject go in EngineLoop.Objects.Where(o => o.GetComponent<MyLightning>() != null)) {
+                    Assert.Equal(new Vector3(0, 0, 8), go.GetComponent<LineRenderer>().positions.Last());
+                }
                 Assert.Equal(Common.STATE_NULL, CommonData.unitState);
                 Assert.False(CommonData.IsEnableHeightPower());
                 for (int i = 0; i < 114; i++) {
@@ -237,7 +243,8 @@ namespace Tests {
                 Assert.Equal(new Vector3(-10, 0, 10), moving.position);
                 game.Run("seconds 3");
                 Assert.Equal(new Vector3(-10, 0, 20), moving.position);
-                Assert.True((Player.position - new Vector3(-10, 0, 20)).magnitude < 0.1f);
+                // The player rides on top of the tile.
+                Assert.True((Player.position - new Vector3(-10, 1, 20)).magnitude < 0.1f);
                 game.NoErrors();
             }
         }
