@@ -1297,10 +1297,10 @@ public class Common : MonoBehaviour
     {
         if(Common.CheckMissionAnimalKind(kind) == true)
         {
-            float baseDefance = (float)Common.MISSION_ANIMAL_INFO[kind].GetHealth();
+            float baseHealth = (float)Common.MISSION_ANIMAL_INFO[kind].GetHealth();
             float multi = (float)level;
-            float calcDefance = (baseDefance * multi) * Common.PET_LEVEL_INC_PER + baseDefance;
-            int   health = (int)calcDefance;
+            float calcHealth = (baseHealth * multi) * Common.PET_LEVEL_INC_PER + baseHealth;
+            int   health = (int)calcHealth;
             return health;      
         }
         return 0;
@@ -1483,17 +1483,17 @@ public class Common : MonoBehaviour
         if(start >= end)                                    { return sval; }
         // percent is the share of the span still remaining: 1 at start, 0 at end.
         float all = end - start;
-        float now1 = end - now;
-        float percent = (now1/all);
+        float remaining = end - now;
+        float percent = (remaining/all);
         float minVal = (sval < eval) ? sval : eval;
         float maxVal = (sval < eval) ? eval : sval;
         // A rising range weights by the elapsed share from the low end. A falling range weights by
         // the remaining share, and there the low end is eval. Both forms move from sval toward
         // eval.
-        float color = (sval < eval) ? 1.0f - percent : percent;
-        var  elm = maxVal - minVal;
-        var  align = elm * color;
-        var  ans = align + minVal;
+        float weight = (sval < eval) ? 1.0f - percent : percent;
+        var  range = maxVal - minVal;
+        var  offset = range * weight;
+        var  ans = offset + minVal;
         // The cast truncates toward zero. A rising range stays below eval until end, while a
         // falling range can land on eval a little before end.
         return (int)ans;
