@@ -1265,11 +1265,9 @@ public class Common : MonoBehaviour
     {
         if(Common.CheckMissionAnimalKind(kind) == true)
         {
-            float basePower = (float)Common.MISSION_ANIMAL_INFO[kind].GetPower();
-            float multi = (float)level;
-            float calcPower = (basePower * multi) * Common.PET_LEVEL_INC_PER + basePower;
-            int   power = (int)calcPower;
-            return power;      
+            float basePower = Common.MISSION_ANIMAL_INFO[kind].GetPower();
+            float calcPower = (basePower * level) * Common.PET_LEVEL_INC_PER + basePower;
+            return (int)calcPower;      
         }
         return 0;
     }
@@ -1281,11 +1279,9 @@ public class Common : MonoBehaviour
     {
         if(Common.CheckMissionAnimalKind(kind) == true)
         {
-            float baseHeal = (float)Common.MISSION_ANIMAL_INFO[kind].GetHeal();
-            float multi = (float)level;
-            float calcHeal = (baseHeal * multi) * Common.PET_LEVEL_INC_PER + baseHeal;
-            int   heal = (int)calcHeal;
-            return heal;      
+            float baseHeal = Common.MISSION_ANIMAL_INFO[kind].GetHeal();
+            float calcHeal = (baseHeal * level) * Common.PET_LEVEL_INC_PER + baseHeal;
+            return (int)calcHeal;      
         }
         return 0;
     }
@@ -1297,11 +1293,9 @@ public class Common : MonoBehaviour
     {
         if(Common.CheckMissionAnimalKind(kind) == true)
         {
-            float baseHealth = (float)Common.MISSION_ANIMAL_INFO[kind].GetHealth();
-            float multi = (float)level;
-            float calcHealth = (baseHealth * multi) * Common.PET_LEVEL_INC_PER + baseHealth;
-            int   health = (int)calcHealth;
-            return health;      
+            float baseHealth = Common.MISSION_ANIMAL_INFO[kind].GetHealth();
+            float calcHealth = (baseHealth * level) * Common.PET_LEVEL_INC_PER + baseHealth;
+            return (int)calcHealth;      
         }
         return 0;
     }
@@ -1457,8 +1451,8 @@ public class Common : MonoBehaviour
         float defData = 0.0f;
         float calcData = 0.0f;
         int   setData = 0;
-        calcData = (float)cnt;
-        defData  = (float)data;
+        calcData = cnt;
+        defData  = data;
         calcData = defData + (defData * calcData) * per;
         setData = (int)calcData;
         return (setData >= min) ? setData : min;
