@@ -1305,7 +1305,7 @@ public class Common : MonoBehaviour
     /// </summary>
     public static bool CheckAnimalAssign(int num)
     {
-        if(0 <= num && num < Common.PET_ASSIGN_MAX)
+        if(Common.PET_ASSIGN_MIN <= num && num < Common.PET_ASSIGN_MAX)
         {
             return true;
         }
@@ -1545,7 +1545,7 @@ public class Common : MonoBehaviour
 	/// </summary>
 	public static bool CheckMissionFruitKind(int num)
 	{
-		if(0 <= num && num < Common.FRUIT_MISSION_KIND_MAX )
+		if(Common.FRUIT_MISSION_KIND_MIN <= num && num < Common.FRUIT_MISSION_KIND_MAX )
 		{
 			return true;
 		}
@@ -1557,7 +1557,7 @@ public class Common : MonoBehaviour
 	/// </summary>
 	public static bool CheckMissionAnimalKind(int num)
 	{
-		if(0 <= num && num < Common.MISSION_ANIMAL_MAX )
+		if(Common.MISSION_ANIMAL_MIN <= num && num < Common.MISSION_ANIMAL_MAX )
 		{
 			return true;
 		}
@@ -1595,7 +1595,7 @@ public class Common : MonoBehaviour
     /// </summary>
     public static bool CheckPetCollectNum(int num)
     {
-        if(0 <= num && num < Common.COLLECT_PET_MAX )
+        if(Common.COLLECT_PET_MIN <= num && num < Common.COLLECT_PET_MAX )
         {
             return true;
         }
@@ -1621,7 +1621,7 @@ public class Common : MonoBehaviour
     /// </summary>
     public static bool CheckFurnitureCollectNum(int num)
     {
-        if(0 <= num && num < Common.COLLECT_FURNITURE_MAX )
+        if(Common.COLLECT_FURNITURE_MIN <= num && num < Common.COLLECT_FURNITURE_MAX )
         {
             return true;
         }
@@ -1653,7 +1653,7 @@ public class Common : MonoBehaviour
                 return i;
             }
         }
-        return -1;
+        return Common.HOUSE_INTERIOR_FURNITURE_KIND_NULL;
     }
 
     /// <summary>
