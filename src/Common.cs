@@ -149,7 +149,7 @@ public class Common : MonoBehaviour
         new StageInfo(STAGE_NAME_WOODIA,       1, 20 ),            //ステージを解放するために必要なハートの数
         new StageInfo(STAGE_NAME_BAMBABA,      1, 40 ),            //ステージを解放するために必要なハートの数
         new StageInfo(STAGE_NAME_WIZROCK,      1, 60 ),            //ステージを解放するために必要なハートの数
-        new StageInfo("Graveyard",             1, 80 ),            //ステージを解放するために必要なハートの数
+        new StageInfo(STAGE_NAME_GRAVEYARD,    1, 80 ),            //ステージを解放するために必要なハートの数
         new StageInfo(STAGE_NAME_DESERTVALLEY, 1, 100 ),            //ステージを解放するために必要なハートの数
     };
 
