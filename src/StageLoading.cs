@@ -13,7 +13,7 @@ public class StageLoading : MonoBehaviour
     public Image LogoFillImage;
 
     // 알파값 체크용 변수
-    float flagFloat = 1.0f;
+    float alphaDirection = 1.0f;
     float alpha;
 
     public Color[] loadingColors;
@@ -31,11 +31,11 @@ public class StageLoading : MonoBehaviour
     /// </summary>
     void Update() {
         if (alpha <= 0.05f) {                        
-            flagFloat = 1.0f;
+            alphaDirection = 1.0f;
         } else if(alpha >= 0.95f) {
-            flagFloat = -1.0f;
+            alphaDirection = -1.0f;
         }
-        alpha = Common.safeDataFloatInc(alpha, 0, 1.0f, flagFloat * 1.5f * Time.deltaTime);     
+        alpha = Common.safeDataFloatInc(alpha, 0, 1.0f, alphaDirection * 1.5f * Time.deltaTime);     
     }
     
     IEnumerator LoadToStage(string stageName) {
