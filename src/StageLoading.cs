@@ -20,8 +20,7 @@ public class StageLoading : MonoBehaviour
 
     void Start() {
         // Picks a random tint for the fill. loadingColors must not be empty.
-        int num = Random.Range(0, loadingColors.Length);
-        LogoFillImage.GetComponent<Image>().color = loadingColors[num];
+        LogoFillImage.GetComponent<Image>().color = loadingColors[Random.Range(0, loadingColors.Length)];
         StartCoroutine(LoadToStage(CommonData.stageCurrentName));
     }
     
