@@ -521,11 +521,11 @@ public class CommonData :MonoBehaviour {
     //セーブデータファイル読み込み
     public static void ReadSaveFile () {
         //ファイル読み込み
-        string rsb = File.ReadAllText(persistentPath);
+        string encrypted = File.ReadAllText(persistentPath);
         // An empty file leaves saveData as it was and skips migration; otherwise the decrypted
         // JSON fully replaces the object built by CreatePersistentClass.
-        if (rsb.Length > 0) {
-            string json = CommonAES.AESDecrypt256(rsb, CommonAES.AESExam());
+        if (encrypted.Length > 0) {
+            string json = CommonAES.AESDecrypt256(encrypted, CommonAES.AESExam());
             saveData = JsonUtility.FromJson<MaterialInfo>(json.ToString());
             //バージョンのチェック-バージョン毎の初期化
             InitVersion();
@@ -631,16 +631,16 @@ public class CommonData :MonoBehaviour {
 	public static void InputMsg(string msg) {
 		// The index is clamped before writing, so a msgOrder left out of range cannot index past
 		// the arrays.
-		int cnt = Common.safeDataInt(msgOrder, 0, Common.MSG_MAX - 1);
-		msgIsMsg[cnt] = true;
-		msgString[cnt] = msg;
-		msgStartTime[cnt] = Time.time;
-		cnt++;
+		int slot = Common.safeDataInt(msgOrder, 0, Common.MSG_MAX - 1);
+		msgIsMsg[slot] = true;
+		msgString[slot] = msg;
+		msgStartTime[slot] = Time.time;
+		slot++;
 		//いっぱいだったら最初に戻す
-		if (cnt >= Common.MSG_MAX) {
+		if (slot >= Common.MSG_MAX) {
 			msgOrder = 0;
 		} else {
-			msgOrder = cnt;
+			msgOrder = slot;
 		}
 	}
     
