@@ -605,9 +605,8 @@ public class CommonData :MonoBehaviour {
     public static void UpdateTime() {
         //サーバに時間取得
         if (timeInfo.GetResultCode() == 0 || timeInfo.GetServerTimestamp() == 0) {
-            CommonWWW commonWWW = CommonWWW.Instance();
             //時間を取得
-            commonWWW.GetTimePost();
+            CommonWWW.Instance().GetTimePost();
         }
         //最終のタイムスタンプを更新
         timeLocalLastTimestamp = Common.GetTimestampLocal();
@@ -616,8 +615,7 @@ public class CommonData :MonoBehaviour {
     //ハートの回復時間を取得
     public static double RestHeartChargeTime() {
         //セーブしてある充電時間 - 前回との時間差 - ローカルタイム + 充電時間の基礎時間
-        double timestamp = saveData.heartChargeTimestamp - timeInfoDiffDate - Common.GetTimestampLocal() + Common.HEART_CHARGE_TIME;
-        return timestamp;
+        return saveData.heartChargeTimestamp - timeInfoDiffDate - Common.GetTimestampLocal() + Common.HEART_CHARGE_TIME;
     }
     
     //ハートの回復時間を初期化
@@ -763,9 +761,7 @@ public class CommonData :MonoBehaviour {
             //チャージ中に送り返されていたら（残り時間がHEART_RECOVERY_TIMEを越えている）
             if (saveData.heartChargeTimestamp > 0 && saveData.heartChargeTimestamp > Common.GetTimestampLocal() + timeInfoDiffDate + Common.HEART_RECOVERY_TIME) {
                 //時間を取得
-                CommonWWW commonWWW = CommonWWW.Instance();
-                //時間を取得
-                commonWWW.GetTimePost();
+                CommonWWW.Instance().GetTimePost();
                 RestHeartChargeTimeInit();
                 WriteSaveFile();
             }
