@@ -24,26 +24,26 @@ public class BattleGuageAim : MonoBehaviour {
         // 変化時処理
         if (this.ingValue != this.nowValue || this.ingValue != this.aimValue)
         {
-            float tmpScale = 0;
-            float tmpPos = 0;
+            float barScale = 0;
+            float barHalf = 0;
 
             // Moves from nowValue toward aimValue over 0.7 s from aimStartTime.
             this.ingValue = Common.safeDataIntAim(
                 this.nowValue, aimValue, this.aimStartTime, (this.aimStartTime + this.aimDuringTime), Time.time);
 
             // スケール
-            tmpScale = (float)this.ingValue / (float)this.maxValue;
+            barScale = (float)this.ingValue / (float)this.maxValue;
 
             // Left-anchored bar: at scale 0.4 the center sits 0.3 left of the frame center, so the
             // left edge stays at -0.5.
-            tmpPos = tmpScale / 2;
+            barHalf = barScale / 2;
 
             this.posVec3 = this.frame.transform.position;
             this.scaleVec3 = this.gameObject.transform.localScale;
 
-            this.posVec3.x = this.posVec3.x + tmpPos - 0.5f;
+            this.posVec3.x = this.posVec3.x + barHalf - 0.5f;
             this.posVec3.y = this.posVec3.y + 0.1f;
-            this.scaleVec3.x = tmpScale;
+            this.scaleVec3.x = barScale;
 
             this.transform.position = this.posVec3;
             this.transform.localScale = this.scaleVec3;
