@@ -9,7 +9,7 @@ public class BattleGuageAim : MonoBehaviour {
     private int ingValue = 0;
     private int aimValue = 0;
     private float aimStartTime = 0;
-    private float aimDuringTime = 0.7f;
+    private float aimDuringTime = BattleManager.BATTLE_AIM_TIME;
 
     private Vector3 posVec3 = new Vector3(0, 0, 0);
     private Vector3 scaleVec3 = new Vector3(0, 0, 0);

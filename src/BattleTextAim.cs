@@ -6,7 +6,7 @@ public class BattleTextAim : MonoBehaviour {
 	private int ingValue;
 	private int aimValue;
 	private float aimStartTime;
-	private float aimDuringTime = 0.7f;
+	private float aimDuringTime = BattleManager.BATTLE_AIM_TIME;
 	// Use this for initialization
 	void Start () {
 		
