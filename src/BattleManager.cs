@@ -1136,7 +1136,7 @@ public class BattleManager : MonoBehaviour
         }
         else
         {
-            return -1;
+            return Common.BATTLE_RHYTHM_CIRCLE_NULL;
         }
     }
 
