@@ -1013,18 +1013,18 @@ public class BattleManager : MonoBehaviour
 
     private void RefreshRhythmEnemyColor()
     {
-        for (int rhythmCnt = 0; rhythmCnt < Common.BATTLE_RHYTHM_CIRCLE_MAX; rhythmCnt++)
+        for (int circleCnt = 0; circleCnt < Common.BATTLE_RHYTHM_CIRCLE_MAX; circleCnt++)
         {
-            rhythmEnemyColor[rhythmCnt] = (Common.ATTRIBUTE)Random.Range(Common.ATTRIBUTE_KIND_MIN, Common.ATTRIBUTE_KIND_MAX);
+            rhythmEnemyColor[circleCnt] = (Common.ATTRIBUTE)Random.Range(Common.ATTRIBUTE_KIND_MIN, Common.ATTRIBUTE_KIND_MAX);
         }
     }
 
     private void RefreshRhythmEnemyOrder()
     {
-        for (int rhythmCnt = 0; rhythmCnt < Common.BATTLE_RHYTHM_CIRCLE_MAX; rhythmCnt++)
+        for (int circleCnt = 0; circleCnt < Common.BATTLE_RHYTHM_CIRCLE_MAX; circleCnt++)
         {
             // Each entry is drawn on its own, so values may repeat and do not form a permutation.
-            rhythmEnemyOrder[rhythmCnt] = Random.Range(0, Common.BATTLE_RHYTHM_CIRCLE_MAX);
+            rhythmEnemyOrder[circleCnt] = Random.Range(0, Common.BATTLE_RHYTHM_CIRCLE_MAX);
         }
     }
 
@@ -1066,62 +1066,62 @@ public class BattleManager : MonoBehaviour
                 successCnt++;
             }
         }
-        for (int rhythmCnt = 0; rhythmCnt < Common.BATTLE_RHYTHM_CIRCLE_MAX; rhythmCnt++)
+        for (int circleCnt = 0; circleCnt < Common.BATTLE_RHYTHM_CIRCLE_MAX; circleCnt++)
         {
             // Successes are packed at the front. With 3 successes, circles 0, 1 and 2 get 0.8
             // (inside the window) and the rest get 0, so the enemy extension in STATUS_RHYTHM_ETC
             // stops at circle 3.
-            if (successCnt > rhythmCnt)
+            if (successCnt > circleCnt)
             {
-                rhythmEnemyScale[rhythmCnt] = BattleManager.BATTLE_CIRCLE_SUCCESS_MIN;
+                rhythmEnemyScale[circleCnt] = BattleManager.BATTLE_CIRCLE_SUCCESS_MIN;
             }
             else
             {
-                rhythmEnemyScale[rhythmCnt] = 0f;
+                rhythmEnemyScale[circleCnt] = 0f;
             }
         }
     }
 
     private void RefreshRhythmEnemyEnd()
     {
-        for (int rhythmCnt = 0; rhythmCnt < Common.BATTLE_RHYTHM_CIRCLE_MAX; rhythmCnt++)
+        for (int circleCnt = 0; circleCnt < Common.BATTLE_RHYTHM_CIRCLE_MAX; circleCnt++)
         {
             // Enemy circles always count as ended. Enemy judging uses only the scale.
-            rhythmEnemyEnd[rhythmCnt] = true;
+            rhythmEnemyEnd[circleCnt] = true;
         }
     }
 
     private void RefreshRhythmAllyColor()
     {
-        for (int rhythmCnt = 0; rhythmCnt < Common.BATTLE_RHYTHM_CIRCLE_MAX; rhythmCnt++)
+        for (int circleCnt = 0; circleCnt < Common.BATTLE_RHYTHM_CIRCLE_MAX; circleCnt++)
         {
-            rhythmAllyColor[rhythmCnt] = (Common.ATTRIBUTE)Random.Range(Common.ATTRIBUTE_KIND_MIN, Common.ATTRIBUTE_KIND_MAX);
+            rhythmAllyColor[circleCnt] = (Common.ATTRIBUTE)Random.Range(Common.ATTRIBUTE_KIND_MIN, Common.ATTRIBUTE_KIND_MAX);
         }
     }
 
     private void RefreshRhythmAllyOrder()
     {
-        for (int rhythmCnt = 0; rhythmCnt < Common.BATTLE_RHYTHM_CIRCLE_MAX; rhythmCnt++)
+        for (int circleCnt = 0; circleCnt < Common.BATTLE_RHYTHM_CIRCLE_MAX; circleCnt++)
         {
-            rhythmAllyOrder[rhythmCnt] = Random.Range(0, Common.BATTLE_RHYTHM_CIRCLE_MAX);
+            rhythmAllyOrder[circleCnt] = Random.Range(0, Common.BATTLE_RHYTHM_CIRCLE_MAX);
         }
     }
 
     private void RefreshRhythmAllyScale()
     {
-        for (int rhythmCnt = 0; rhythmCnt < Common.BATTLE_RHYTHM_CIRCLE_MAX; rhythmCnt++)
+        for (int circleCnt = 0; circleCnt < Common.BATTLE_RHYTHM_CIRCLE_MAX; circleCnt++)
         {
             // The starting scale of 2 lies above the success window. A circle that is never
             // reported stays out of the miss branch until it ends.
-            rhythmAllyScale[rhythmCnt] = 2f;
+            rhythmAllyScale[circleCnt] = 2f;
         }
     }
 
     private void RefreshRhythmAllyEnd()
     {
-        for (int rhythmCnt = 0; rhythmCnt < Common.BATTLE_RHYTHM_CIRCLE_MAX; rhythmCnt++)
+        for (int circleCnt = 0; circleCnt < Common.BATTLE_RHYTHM_CIRCLE_MAX; circleCnt++)
         {
-            rhythmAllyEnd[rhythmCnt] = false;
+            rhythmAllyEnd[circleCnt] = false;
         }
     }
 
@@ -1161,9 +1161,9 @@ public class BattleManager : MonoBehaviour
 
     private void RefreshRhythmImages()
     {
-        for (int rhythmCnt = 0; rhythmCnt < Common.BATTLE_RHYTHM_CIRCLE_MAX; rhythmCnt++)
+        for (int circleCnt = 0; circleCnt < Common.BATTLE_RHYTHM_CIRCLE_MAX; circleCnt++)
         {
-            stagePanels.RefreshRhythmButtonImage(rhythmCnt, rhythmAllyColor[rhythmCnt]);
+            stagePanels.RefreshRhythmButtonImage(circleCnt, rhythmAllyColor[circleCnt]);
         }
     }
 
