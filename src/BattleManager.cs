@@ -1324,20 +1324,20 @@ public class BattleManager : MonoBehaviour
     {
         // Candidate indexes are collected first and one is then picked uniformly. Random.Range on
         // ints excludes the upper bound, so only filled entries can be chosen.
-        int[] battleAllyIsTargetCnt = new int[Common.PET_ASSIGN_MAX];
-        int battleAllyIsTargetCntCnt = 0;
+        int[] allyCandidates = new int[Common.PET_ASSIGN_MAX];
+        int allyCandidateCnt = 0;
 
         for (int battleAllyCnt = 0; battleAllyCnt < Common.PET_ASSIGN_MAX; battleAllyCnt++)
         {
             if (Common.CheckPetCollectNum(battleAnimal[battleAllyCnt].petNum) && Common.CheckMissionAnimalKind(battleAnimal[battleAllyCnt].petKind) && CheckAllyLife(battleAllyCnt) && battleAnimal[battleAllyCnt].petHealthAim > 0)
             {
-                battleAllyIsTargetCnt[battleAllyIsTargetCntCnt] = battleAllyCnt;
-                battleAllyIsTargetCntCnt++;
+                allyCandidates[allyCandidateCnt] = battleAllyCnt;
+                allyCandidateCnt++;
             }
         }
-        if (battleAllyIsTargetCntCnt > 0)
+        if (allyCandidateCnt > 0)
         {
-            return battleAllyIsTargetCnt[Random.Range(0, battleAllyIsTargetCntCnt)];
+            return allyCandidates[Random.Range(0, allyCandidateCnt)];
         }
         else
         {
@@ -1500,20 +1500,20 @@ public class BattleManager : MonoBehaviour
 
     private int RandomAllyTarget(int num)
     {
-        int[] battleEnemyIsTargetCnt = new int[Common.PET_ENEMY_MAX];
-        int battleEnemyIsTargetCntCnt = 0;
+        int[] enemyCandidates = new int[Common.PET_ENEMY_MAX];
+        int enemyCandidateCnt = 0;
 
         for (int battleEnemyCnt = 0; battleEnemyCnt < Common.PET_ENEMY_MAX; battleEnemyCnt++)
         {
             if (Common.CheckMissionAnimalKind(battleEnemy[battleEnemyCnt].petKind) && CheckEnemyLife(battleEnemyCnt) && battleEnemy[battleEnemyCnt].petHealth > 0)
             {
-                battleEnemyIsTargetCnt[battleEnemyIsTargetCntCnt] = battleEnemyCnt;
-                battleEnemyIsTargetCntCnt++;
+                enemyCandidates[enemyCandidateCnt] = battleEnemyCnt;
+                enemyCandidateCnt++;
             }
         }
-        if (battleEnemyIsTargetCntCnt > 0)
+        if (enemyCandidateCnt > 0)
         {
-            return battleEnemyIsTargetCnt[Random.Range(0, battleEnemyIsTargetCntCnt)];
+            return enemyCandidates[Random.Range(0, enemyCandidateCnt)];
         }
         else
         {
