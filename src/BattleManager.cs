@@ -139,16 +139,16 @@ public class BattleManager : MonoBehaviour
             // name again.
             if(center == null)
             {
-                center = GameObject.Find("BattleBase" + kind.ToString() + num.ToString("d3"));
-                name = GameObject.Find("BattleName" + kind.ToString() + num.ToString("d3"));
-                attributeIcon = GameObject.Find("BattleAttributeIcon" + kind.ToString() + num.ToString("d3"));
-                attributeText = GameObject.Find("BattleAttributeText" + kind.ToString() + num.ToString("d3"));
-                healthValue = GameObject.Find("BattleHealthValue" + kind.ToString() + num.ToString("d3"));
-                healthFrame = GameObject.Find("BattleHealthFrame" + kind.ToString() + num.ToString("d3"));
-                healthText = GameObject.Find("BattleHealthText" + kind.ToString() + num.ToString("d3"));
-                powerText = GameObject.Find("BattlePowerText" + kind.ToString() + num.ToString("d3"));
-                healText = GameObject.Find("BattleHealText" + kind.ToString() + num.ToString("d3"));
-                angerParticle = GameObject.Find("BattleAngerParticle" + kind.ToString() + num.ToString("d3"));
+                center = GameObject.Find("BattleBase" + kind + num.ToString("d3"));
+                name = GameObject.Find("BattleName" + kind + num.ToString("d3"));
+                attributeIcon = GameObject.Find("BattleAttributeIcon" + kind + num.ToString("d3"));
+                attributeText = GameObject.Find("BattleAttributeText" + kind + num.ToString("d3"));
+                healthValue = GameObject.Find("BattleHealthValue" + kind + num.ToString("d3"));
+                healthFrame = GameObject.Find("BattleHealthFrame" + kind + num.ToString("d3"));
+                healthText = GameObject.Find("BattleHealthText" + kind + num.ToString("d3"));
+                powerText = GameObject.Find("BattlePowerText" + kind + num.ToString("d3"));
+                healText = GameObject.Find("BattleHealText" + kind + num.ToString("d3"));
+                angerParticle = GameObject.Find("BattleAngerParticle" + kind + num.ToString("d3"));
             }
 
             if(petObject != null)
