@@ -225,8 +225,8 @@ public class MainCamera : MonoBehaviour
 		
 		if(isMoved == true && isMoved2 == true)
 		{
-			Vector2 v21 = (Vector2)(touchMovedVec2 - touchMovedVec);
-			Vector2 v22 = (Vector2)(touchMoveVec2 - touchMoveVec);
+			Vector2 v21 = touchMovedVec2 - touchMovedVec;
+			Vector2 v22 = touchMoveVec2 - touchMoveVec;
 			float checkCal = v21.magnitude - v22.magnitude;
 			
 			float diffValue = Common.safeDataFloat(checkCal, MC_ZOOM_POWER_MIN, MC_ZOOM_POWER_MAX) * MC_ZOOM_POWER * Time.deltaTime;
