@@ -225,11 +225,11 @@ public class MainCamera : MonoBehaviour
 		
 		if(isMoved == true && isMoved2 == true)
 		{
-			Vector2 v21 = touchMovedVec2 - touchMovedVec;
-			Vector2 v22 = touchMoveVec2 - touchMoveVec;
-			float checkCal = v21.magnitude - v22.magnitude;
+			Vector2 prevGap = touchMovedVec2 - touchMovedVec;
+			Vector2 curGap = touchMoveVec2 - touchMoveVec;
+			float gapShrink = prevGap.magnitude - curGap.magnitude;
 			
-			float diffValue = Common.safeDataFloat(checkCal, MC_ZOOM_POWER_MIN, MC_ZOOM_POWER_MAX) * MC_ZOOM_POWER * Time.deltaTime;
+			float diffValue = Common.safeDataFloat(gapShrink, MC_ZOOM_POWER_MIN, MC_ZOOM_POWER_MAX) * MC_ZOOM_POWER * Time.deltaTime;
 			dist = Common.safeDataFloatInc(dist, MC_DIST_MIN, MC_DIST_MAX, diffValue);
 			height = Common.safeDataFloatInc(height, MC_HEIGHT_MIN, MC_HEIGHT_MAX, diffValue * MC_ANGLE);
 		}
