@@ -45,10 +45,10 @@ public class MainCharacter : MonoBehaviour
 	
 		if(diffMag > 0.2f)
 		{
-			Vector2 nv2 = diffVec2.normalized;
-			float tv1 = Mathf.Atan2(nv2.x, nv2.y);
-			float tv2 = tv1 * 180/Mathf.PI;
-			transform.eulerAngles = new Vector3(0, tv2, 0);
+			Vector2 diffDir = diffVec2.normalized;
+			float yawRad = Mathf.Atan2(diffDir.x, diffDir.y);
+			float yawDeg = yawRad * 180/Mathf.PI;
+			transform.eulerAngles = new Vector3(0, yawDeg, 0);
 		}
 		else
 		{
