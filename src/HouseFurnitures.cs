@@ -55,28 +55,28 @@ public class HouseFurnitures : MonoBehaviour
 
     public void CreateFurnitureArea()
     {
-        for (int num1 = 0; num1 < Common.HOUSE_INTERIOR_FURNITURE_SIZE; num1++)
+        for (int x = 0; x < Common.HOUSE_INTERIOR_FURNITURE_SIZE; x++)
         {
-            for (int num2 = 0; num2 < Common.HOUSE_INTERIOR_FURNITURE_SIZE; num2++)
+            for (int z = 0; z < Common.HOUSE_INTERIOR_FURNITURE_SIZE; z++)
             {
                 // One red tile for a placed cell and one blue tile for a new cell is made per grid
                 // cell, all hidden at first. The refresh methods only toggle them.
-                furnitureQuadOld[num1, num2] = GameObject.CreatePrimitive(PrimitiveType.Quad);
+                furnitureQuadOld[x, z] = GameObject.CreatePrimitive(PrimitiveType.Quad);
                 // A quad is created facing along z. Tilting it 90 degrees about x lays it flat on
                 // the floor grid.
-                furnitureQuadOld[num1, num2].transform.eulerAngles = new Vector3(90.0f, 0.0f, 0.0f);
-                furnitureQuadOld[num1, num2].GetComponent<Renderer>().material = redMaterial;
-                furnitureQuadOld[num1, num2].SetActive(false);
+                furnitureQuadOld[x, z].transform.eulerAngles = new Vector3(90.0f, 0.0f, 0.0f);
+                furnitureQuadOld[x, z].GetComponent<Renderer>().material = redMaterial;
+                furnitureQuadOld[x, z].SetActive(false);
             }
         }
-        for (int num1 = 0; num1 < Common.HOUSE_INTERIOR_FURNITURE_SIZE; num1++)
+        for (int x = 0; x < Common.HOUSE_INTERIOR_FURNITURE_SIZE; x++)
         {
-            for (int num2 = 0; num2 < Common.HOUSE_INTERIOR_FURNITURE_SIZE; num2++)
+            for (int z = 0; z < Common.HOUSE_INTERIOR_FURNITURE_SIZE; z++)
             {
-                furnitureQuadNew[num1, num2] = GameObject.CreatePrimitive(PrimitiveType.Quad);
-                furnitureQuadNew[num1, num2].transform.eulerAngles = new Vector3(90.0f, 0.0f, 0.0f);
-                furnitureQuadNew[num1, num2].GetComponent<Renderer>().material = blueMaterial;
-                furnitureQuadNew[num1, num2].SetActive(false);
+                furnitureQuadNew[x, z] = GameObject.CreatePrimitive(PrimitiveType.Quad);
+                furnitureQuadNew[x, z].transform.eulerAngles = new Vector3(90.0f, 0.0f, 0.0f);
+                furnitureQuadNew[x, z].GetComponent<Renderer>().material = blueMaterial;
+                furnitureQuadNew[x, z].SetActive(false);
             }
         }
     }
@@ -85,18 +85,18 @@ public class HouseFurnitures : MonoBehaviour
     {
         float start_x = Common.HOUSE_INTERIOR_FURNITURE_START_X;
         float start_y = Common.HOUSE_INTERIOR_FURNITURE_START_Y;
-        for (int num1 = 0; num1 < Common.HOUSE_INTERIOR_FURNITURE_SIZE; num1++)
+        for (int x = 0; x < Common.HOUSE_INTERIOR_FURNITURE_SIZE; x++)
         {
-            for (int num2 = 0; num2 < Common.HOUSE_INTERIOR_FURNITURE_SIZE; num2++)
+            for (int z = 0; z < Common.HOUSE_INTERIOR_FURNITURE_SIZE; z++)
             {
-                furnitureQuadOld[num1, num2].transform.position = new Vector3(num1 + start_x, 4.10f, num2 + start_y);
+                furnitureQuadOld[x, z].transform.position = new Vector3(x + start_x, 4.10f, z + start_y);
             }
         }
-        for (int num1 = 0; num1 < Common.HOUSE_INTERIOR_FURNITURE_SIZE; num1++)
+        for (int x = 0; x < Common.HOUSE_INTERIOR_FURNITURE_SIZE; x++)
         {
-            for (int num2 = 0; num2 < Common.HOUSE_INTERIOR_FURNITURE_SIZE; num2++)
+            for (int z = 0; z < Common.HOUSE_INTERIOR_FURNITURE_SIZE; z++)
             {
-                furnitureQuadNew[num1, num2].transform.position = new Vector3(num1 + start_x, 4.10f, num2 + start_y);
+                furnitureQuadNew[x, z].transform.position = new Vector3(x + start_x, 4.10f, z + start_y);
             }
         }
     }
@@ -266,11 +266,11 @@ public class HouseFurnitures : MonoBehaviour
 
     public void RefreshHouseIsOlds()
     {
-        for (int num1 = 0; num1 < Common.HOUSE_INTERIOR_FURNITURE_SIZE; num1++)
+        for (int x = 0; x < Common.HOUSE_INTERIOR_FURNITURE_SIZE; x++)
         {
-            for (int num2 = 0; num2 < Common.HOUSE_INTERIOR_FURNITURE_SIZE; num2++)
+            for (int z = 0; z < Common.HOUSE_INTERIOR_FURNITURE_SIZE; z++)
             {
-                furnitureIsOld[num1, num2] = false;
+                furnitureIsOld[x, z] = false;
             }
         }
         // The piece being moved is left out of the old grid, so its saved spot does not block its
@@ -286,17 +286,17 @@ public class HouseFurnitures : MonoBehaviour
 
     public void RefreshHouseQuadOlds()
     {
-        for (int num1 = 0; num1 < Common.HOUSE_INTERIOR_FURNITURE_SIZE; num1++)
+        for (int x = 0; x < Common.HOUSE_INTERIOR_FURNITURE_SIZE; x++)
         {
-            for (int num2 = 0; num2 < Common.HOUSE_INTERIOR_FURNITURE_SIZE; num2++)
+            for (int z = 0; z < Common.HOUSE_INTERIOR_FURNITURE_SIZE; z++)
             {
-                if (furnitureIsOld[num1, num2] == true && transIs == true)
+                if (furnitureIsOld[x, z] == true && transIs == true)
                 {
-                    furnitureQuadOld[num1, num2].SetActive(true);
+                    furnitureQuadOld[x, z].SetActive(true);
                 }
                 else
                 {
-                    furnitureQuadOld[num1, num2].SetActive(false);
+                    furnitureQuadOld[x, z].SetActive(false);
                 }
             }
         }
@@ -347,11 +347,11 @@ public class HouseFurnitures : MonoBehaviour
 
     public void RefreshHouseIsNews()
     {
-        for (int num1 = 0; num1 < Common.HOUSE_INTERIOR_FURNITURE_SIZE; num1++)
+        for (int x = 0; x < Common.HOUSE_INTERIOR_FURNITURE_SIZE; x++)
         {
-            for (int num2 = 0; num2 < Common.HOUSE_INTERIOR_FURNITURE_SIZE; num2++)
+            for (int z = 0; z < Common.HOUSE_INTERIOR_FURNITURE_SIZE; z++)
             {
-                furnitureIsNew[num1, num2] = false;
+                furnitureIsNew[x, z] = false;
             }
         }
         RefreshHouseIsNew(transNum);
@@ -359,17 +359,17 @@ public class HouseFurnitures : MonoBehaviour
 
     public void RefreshHouseQuadNews()
     {
-        for (int num1 = 0; num1 < Common.HOUSE_INTERIOR_FURNITURE_SIZE; num1++)
+        for (int x = 0; x < Common.HOUSE_INTERIOR_FURNITURE_SIZE; x++)
         {
-            for (int num2 = 0; num2 < Common.HOUSE_INTERIOR_FURNITURE_SIZE; num2++)
+            for (int z = 0; z < Common.HOUSE_INTERIOR_FURNITURE_SIZE; z++)
             {
-                if (furnitureIsNew[num1, num2] == true && transIs == true)
+                if (furnitureIsNew[x, z] == true && transIs == true)
                 {
-                    furnitureQuadNew[num1, num2].SetActive(true);
+                    furnitureQuadNew[x, z].SetActive(true);
                 }
                 else
                 {
-                    furnitureQuadNew[num1, num2].SetActive(false);
+                    furnitureQuadNew[x, z].SetActive(false);
                 }
             }
         }
@@ -431,13 +431,13 @@ public class HouseFurnitures : MonoBehaviour
         RefreshHouseIsNews();
         RefreshHouseQuadOlds();
         RefreshHouseQuadNews();
-        for (int num1 = 0; num1 < Common.HOUSE_INTERIOR_FURNITURE_SIZE; num1++)
+        for (int x = 0; x < Common.HOUSE_INTERIOR_FURNITURE_SIZE; x++)
         {
-            for (int num2 = 0; num2 < Common.HOUSE_INTERIOR_FURNITURE_SIZE; num2++)
+            for (int z = 0; z < Common.HOUSE_INTERIOR_FURNITURE_SIZE; z++)
             {
                 // A single cell claimed by both a placed piece and the piece being moved counts as
                 // a collision. Empty grids or a piece with no footprint never collide.
-                if (furnitureIsOld[num1, num2] == true && furnitureIsNew[num1, num2] == true)
+                if (furnitureIsOld[x, z] == true && furnitureIsNew[x, z] == true)
                 {
                     return true;
                 }
