@@ -510,17 +510,16 @@ public class HouseFurnitures : MonoBehaviour
 
     private void RefreshFurniturePanel()
     {
-        int num1;
-        num1 = 0;
-        for (int num2 = 0; num2 < Common.COLLECT_FURNITURE_MAX; num2++)
+        int slot = 0;
+        for (int num = 0; num < Common.COLLECT_FURNITURE_MAX; num++)
         {
-            if (CommonData.saveData.furnitureEnable[num2] == true)
+            if (CommonData.saveData.furnitureEnable[num] == true)
             {
                 // Each enabled item gets a 5% wide slot, packed left in slot order. The third
                 // enabled item spans anchors 0.10 to 0.15, and disabled items take no slot.
-                interiorFurniturePanel[num2].GetComponent<RectTransform>().anchorMin = new Vector2((float)(num1 * 0.05f), 0.0f);
-                interiorFurniturePanel[num2].GetComponent<RectTransform>().anchorMax = new Vector2((float)((num1 * 0.05f) + 0.05f), 1.0f);
-                num1++;
+                interiorFurniturePanel[num].GetComponent<RectTransform>().anchorMin = new Vector2((float)(slot * 0.05f), 0.0f);
+                interiorFurniturePanel[num].GetComponent<RectTransform>().anchorMax = new Vector2((float)((slot * 0.05f) + 0.05f), 1.0f);
+                slot++;
             }
         }
     }
