@@ -517,8 +517,8 @@ public class HouseFurnitures : MonoBehaviour
             {
                 // Each enabled item gets a 5% wide slot, packed left in slot order. The third
                 // enabled item spans anchors 0.10 to 0.15, and disabled items take no slot.
-                interiorFurniturePanel[num].GetComponent<RectTransform>().anchorMin = new Vector2((float)(slot * 0.05f), 0.0f);
-                interiorFurniturePanel[num].GetComponent<RectTransform>().anchorMax = new Vector2((float)((slot * 0.05f) + 0.05f), 1.0f);
+                interiorFurniturePanel[num].GetComponent<RectTransform>().anchorMin = new Vector2(slot * 0.05f, 0.0f);
+                interiorFurniturePanel[num].GetComponent<RectTransform>().anchorMax = new Vector2((slot * 0.05f) + 0.05f, 1.0f);
                 slot++;
             }
         }
