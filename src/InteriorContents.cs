@@ -138,12 +138,12 @@ public class InteriorContents : MonoBehaviour
     public void OnClicFurnitureTab()
     {
         // 가구 탭을 열었을 때 다른 펼쳐진 탭이 있다면 우선 다 닫아준다
-        bool value = furnitureScrollView.activeSelf;
+        bool wasOpen = furnitureScrollView.activeSelf;
         menuAudioSource.clip = clickSound;
         menuAudioSource.Play();
         CommonData.mainPlayerLimitDate = Time.time;
         DisableMainPanelElement();
-        furnitureScrollView.SetActive(!value);
+        furnitureScrollView.SetActive(!wasOpen);
     }
 
     /// <summary>
