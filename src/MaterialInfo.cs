@@ -158,7 +158,7 @@ public class MaterialInfo {
 			furnitureEnable[num] = false;
 			furnitureUse[num] = false;
 			// -1 marks no furniture kind.
-			furnitureKind[num] = -1;
+			furnitureKind[num] = Common.HOUSE_INTERIOR_FURNITURE_KIND_NULL;
 			furniturePosx[num] = 0;
 			furniturePosy[num] = 0;
 			furnitureRot[num] = 0;
