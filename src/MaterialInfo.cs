@@ -38,8 +38,7 @@ public class MaterialInfo {
 
 	public string GetVersion()
 	{
-		string str = verMajor.ToString() + "." + verMinor.ToString() + "." + verModify.ToString() + "." + verBuild.ToString();
-		return str;
+		return verMajor.ToString() + "." + verMinor.ToString() + "." + verModify.ToString() + "." + verBuild.ToString();
 	}
 
 	/// <summary>
