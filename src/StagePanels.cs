@@ -327,7 +327,7 @@ public class StagePanels : MonoBehaviour
         bool IsCrash = CommonData.CheckMissionCrash();
         int animalNum = CommonData.GetMissionAnimalKind();
         // Stays empty, so every Resources.Load below uses this same path.
-        string newName = string.Empty;
+        string missionAnimalPath = string.Empty;
         if(Common.CheckMissionAnimalKind(animalNum)) { }
         if(CommonData.GetStageCurrentNum() == Common.STAGES.STAGES_INTRO)
         {
@@ -351,7 +351,7 @@ public class StagePanels : MonoBehaviour
             comeButton.SetActive(false);
             titleText.text = CommonData.languageManager.GetTextValue("Quest");
             titleDesc.text = QuestCompleteMessages[Random.Range(0,QuestCompleteMessages.Length)];
-            titleImage.overrideSprite = Resources.Load<Sprite>(newName);
+            titleImage.overrideSprite = Resources.Load<Sprite>(missionAnimalPath);
         }
         else if(IsExists && IsAllow && IsClear)
         {
@@ -367,7 +367,7 @@ public class StagePanels : MonoBehaviour
             comeButton.SetActive(true);
             titleText.text = CommonData.languageManager.GetTextValue("Quest");
             titleDesc.text = QuestCompleteMessages[Random.Range(0,QuestCompleteMessages.Length)];
-            titleImage.overrideSprite = Resources.Load<Sprite>(newName);
+            titleImage.overrideSprite = Resources.Load<Sprite>(missionAnimalPath);
         }
         else if(IsExists && IsAllow)
         {
@@ -383,7 +383,7 @@ public class StagePanels : MonoBehaviour
             comeButton.SetActive(false);
             titleText.text = CommonData.languageManager.GetTextValue("Quest");
             titleDesc.text = QuestWaitingMessages[Random.Range(0,QuestWaitingMessages.Length)];
-            titleImage.overrideSprite = Resources.Load<Sprite>(newName);
+            titleImage.overrideSprite = Resources.Load<Sprite>(missionAnimalPath);
         }
         else if(IsExists)
         {
@@ -399,7 +399,7 @@ public class StagePanels : MonoBehaviour
             comeButton.SetActive(false);
             titleText.text = CommonData.languageManager.GetTextValue("Quest");
             titleDesc.text = QuestRequestMessages[Random.Range(0,QuestRequestMessages.Length)];
-            titleImage.overrideSprite = Resources.Load<Sprite>(newName);
+            titleImage.overrideSprite = Resources.Load<Sprite>(missionAnimalPath);
         }
         else
         {
@@ -608,9 +608,9 @@ public class StagePanels : MonoBehaviour
         battleManager.SetRhythmEnd(circle);
         battleButton[circle].transform.localScale = new Vector3(0.0f,0.0f,0.0f);
         battleButton[circle].gameObject.SetActive(false);
-        int num = battleManager.GetRhythmAllyOrder(circle);
+        int allyOrder = battleManager.GetRhythmAllyOrder(circle);
         battleManager.TouchRhythm();
-        if(Common.CheckBattleCircleCnt(num)) battleCircleImage[num].GetComponent<BattleCircleImage>().TouchCircle();
+        if(Common.CheckBattleCircleCnt(allyOrder)) battleCircleImage[allyOrder].GetComponent<BattleCircleImage>().TouchCircle();
     }
     public void OnBattleEndButton()
     {
