@@ -420,7 +420,7 @@ public class StagePanels : MonoBehaviour
             MaterialButton.GetComponent<Image>().overrideSprite = Resources.Load<Sprite>(CommonData.GetFruitImagePath(fruitNum));
             // Shows the amount held over the amount asked, for example 3 / 5.
             MaterialCountText.text = CommonData.GetFruitCount(fruitNum).ToString() + " / " + missionPoint.ToString();
-            CompletePointText.text = (missionPoint).ToString();
+            CompletePointText.text = missionPoint.ToString();
         }
     }
     public void OnMission()
