@@ -21,10 +21,9 @@ public class MissionPopupPanel : MonoBehaviour
 	public MissionUI _missionUI;
 
 	/// <summary>
-	/// Flag meaning the localized strings are loaded; despite its name it holds no language
-	/// manager.
+	/// Flag meaning the localized strings are loaded.
 	/// </summary>
-	private bool LanguageManager = false;
+	private bool languageTextsLoaded = false;
 	private string[] QuestRequestMessages = null;
 	private string[] QuestWaitingMessages = null;
 	private string[] QuestCompleteMessages = null;
@@ -48,11 +47,11 @@ public class MissionPopupPanel : MonoBehaviour
 	/// <summary>
 	/// Loads the localized texts once; later calls do nothing.
 	/// </summary>
-	private void CreateLanguageManager()
+	private void LoadLanguageTexts()
 	{
-		if(LanguageManager == false)
+		if(languageTextsLoaded == false)
 		{
-			LanguageManager = true;
+			languageTextsLoaded = true;
 
 			QuestRequestMessages = new string[6];
 			QuestWaitingMessages = new string[6];
@@ -83,7 +82,7 @@ public class MissionPopupPanel : MonoBehaviour
 		string missionAnimalPath = " ";
 
 
-		CreateLanguageManager();
+		LoadLanguageTexts();
 
 
 		// Checks run from the most advanced phase down, the same way as
