@@ -39,24 +39,24 @@ public class MissionUI : MonoBehaviour {
     public void RefreshMission()
     {
         // ミッション状況取得
-        bool ExistsCnt = CommonData.CheckMissionExists();
-        bool clearCnt = CommonData.CheckMissionClear();
-        bool allowCnt = CommonData.CheckMissionAllow();
+        bool missionExists = CommonData.CheckMissionExists();
+        bool missionClear = CommonData.CheckMissionClear();
+        bool missionAllow = CommonData.CheckMissionAllow();
 
         // クリア済
-        if (ExistsCnt && allowCnt && clearCnt)
+        if (missionExists && missionAllow && missionClear)
         {
             // ミッション表示
             MissionList.SetActive(true);
         }
         // 受注後
-        else if (ExistsCnt && allowCnt)
+        else if (missionExists && missionAllow)
         {
             // ミッション表示
             MissionList.SetActive(true);
         }
         // 受注前
-        else if (ExistsCnt)
+        else if (missionExists)
         {
             // ミッション表示
             MissionList.SetActive(true);
