@@ -52,7 +52,7 @@ public class MissionAnimals : MonoBehaviour
 
 	public void RefreshMissionAnimal()
 	{
-		int missionClearAnimalKind = CommonData.GetMissionAnimalKind();
+		int missionAnimalKind = CommonData.GetMissionAnimalKind();
 
 		// The old animal goes first. Nothing is spawned without a mission or with an invalid
 		// animal kind, and then LateUpdate keeps retrying.
@@ -62,9 +62,9 @@ public class MissionAnimals : MonoBehaviour
 			Destroy(animalObject.gameObject);
 			animalObject = null;
 		}
-		if(CommonData.CheckMissionExists() == true && Common.CheckMissionAnimalKind(missionClearAnimalKind) == true)
+		if(CommonData.CheckMissionExists() == true && Common.CheckMissionAnimalKind(missionAnimalKind) == true)
 		{
-            string path = Common.MISSION_ANIMAL_INFO[missionClearAnimalKind].GetPrefebs();
+            string path = Common.MISSION_ANIMAL_INFO[missionAnimalKind].GetPrefebs();
             //--プレハブ読込（シーン上のGameManagerとの混同を避ける為にやむなし）
             animalObject = (GameObject)Instantiate(Resources.Load(path));
 
