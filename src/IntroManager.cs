@@ -28,13 +28,13 @@ public class IntroManager : MonoBehaviour
     /// Seconds after scene start before the intro leaves NON and shows the first rain narration.
     /// </summary>
     public static readonly double RAIN_WAIT_TIME = 5.0f;
-    private float rainWaitTime;
+    private float rainWaitStart;
 
     /// <summary>
     /// Last state the narration was drawn for; narration is refreshed only when
     /// CommonData.introState differs from this.
     /// </summary>
-    private Common.INTROSTATE introState = Common.INTROSTATE.INTROSTATE_NON;
+    private Common.INTROSTATE narratedState = Common.INTROSTATE.INTROSTATE_NON;
 
     void Start()
     {
@@ -46,7 +46,7 @@ public class IntroManager : MonoBehaviour
         gaugePanel.SetActive(false);
         homeButton.SetActive(false);
 
-        rainWaitTime = Time.time;
+        rainWaitStart = Time.time;
     }
 
     void Update()
@@ -75,7 +75,7 @@ public class IntroManager : MonoBehaviour
         // 7.0.
         if (
             CommonData.introState == Common.INTROSTATE.INTROSTATE_NON
-            && rainWaitTime + RAIN_WAIT_TIME < Time.time
+            && rainWaitStart + RAIN_WAIT_TIME < Time.time
         )
         {
             CommonData.SetIntroState(Common.INTROSTATE.INTROSTATE_RAIN1);
@@ -109,9 +109,9 @@ public class IntroManager : MonoBehaviour
 
     public void UpdateNarration()
     {
-        if (introState != CommonData.introState)
+        if (narratedState != CommonData.introState)
         {
-            introState = CommonData.introState;
+            narratedState = CommonData.introState;
 
             switch (CommonData.introState)
             {
