@@ -25,7 +25,7 @@ public class Fruits : MonoBehaviour
         if (other.gameObject.tag.ToString() == "PLAYER")
         {
             StaticSpawn(transform.position);
-            CommonData.IncFruitCount(fruit, 1);
+            CommonData.IncFruitCount(fruit, Common.COLLECT_FRUIT_INC);
             CommonData.DecMapFruitCount(fruit, 1);
             // PlayClipAtPoint creates its own temporary source, so the sound keeps playing after
             // this object is destroyed.
