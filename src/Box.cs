@@ -38,12 +38,12 @@ public class Box : MonoBehaviour {
     void Start()
     {
         //家具出現
-        int tmpFurniture = Random.Range(Common.HOUSE_INTERIOR_FURNITURE_KIND_MIN, Common.HOUSE_INTERIOR_FURNITURE_KIND_MAX);
+        int candidateKind = Random.Range(Common.HOUSE_INTERIOR_FURNITURE_KIND_MIN, Common.HOUSE_INTERIOR_FURNITURE_KIND_MAX);
         // The furniture is kept only when its pick percent is below a 0-99 roll, so a higher
         // percent makes it rarer; otherwise the box holds a potion.
-        if (Common.GetFurnitureKindPickPercent(tmpFurniture) < Random.Range(0, 100))
+        if (Common.GetFurnitureKindPickPercent(candidateKind) < Random.Range(0, 100))
         {
-            kindFurniture = tmpFurniture;
+            kindFurniture = candidateKind;
             imagePath = CommonData.PathFurnitureImage(kindFurniture);
             furnitureName = Common.GetfurnitureKindName(kindFurniture);
         }
@@ -78,11 +78,11 @@ public class Box : MonoBehaviour {
         else if (enableTiming)
         {
             // Sin swing maps to 0-0.95, so the 0.05-wide marker always stays inside 0-1.
-            float tmpTiming = (Mathf.Sin(Time.time * 2.0f) + 1) * 0.475f;
+            float markerPos = (Mathf.Sin(Time.time * 2.0f) + 1) * 0.475f;
             boxBaseTiming.GetComponent<RectTransform>().anchorMin
-                = new Vector2(tmpTiming, 0);
+                = new Vector2(markerPos, 0);
             boxBaseTiming.GetComponent<RectTransform>().anchorMax
-                = new Vector2(tmpTiming + 0.05f, 1);
+                = new Vector2(markerPos + 0.05f, 1);
 
             if (Input.GetButtonDown("Fire1"))
             {
