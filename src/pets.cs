@@ -64,8 +64,8 @@ public class Pets : MonoBehaviour
     /// </summary>
     void RefreshPet(int num)
     {
-        int value = CommonData.GetPetKind(num);
-        string petString = null;
+        int petKind = CommonData.GetPetKind(num);
+        string prefabPath = null;
 
         // 펫 갱신 이전에 펫 정보를 삭제해준다
         // 오브젝트에 펫 정보를 담아두지 않고 펫 정보를 찾아서 갱신하기가 너무 힘들다
@@ -80,13 +80,13 @@ public class Pets : MonoBehaviour
         // 데이터 범위가 너무 작으면 생기는 데이터 없는 펫
         // 데이터 파악
         if (!Common.CheckPetCollectNum(num)) return;
-        if (!Common.CheckMissionAnimalKind(value)) return;
+        if (!Common.CheckMissionAnimalKind(petKind)) return;
 
-        petString = Common.MISSION_ANIMAL_INFO[value].GetPrefebs();
+        prefabPath = Common.MISSION_ANIMAL_INFO[petKind].GetPrefebs();
 
         // The prefab path comes from the animal info table, and the prefab must carry a
         // PetMainAction component.
-        petPrefaps[num] = (GameObject)Instantiate(Resources.Load(petString));
+        petPrefaps[num] = (GameObject)Instantiate(Resources.Load(prefabPath));
 
         // 오브젝트의 부모 설정
         petPrefaps[num].transform.parent = this.transform;
