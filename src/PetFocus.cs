@@ -49,7 +49,7 @@ public class PetFocus : MonoBehaviour
 	/// </summary>
 	void Update()
 	{
-		if ((int)Common.FLATFORM_NUM == 0)
+		if (Common.FLATFORM_NUM == Common.FLATFORMKIND.FLATFORMKIND_PC)
 		{
 			UpdateTouchFlatformPC();
 		}
