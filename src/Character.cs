@@ -128,8 +128,8 @@ public class Character : MonoBehaviour {
 		}
 		if (Input.GetButtonUp("Fire1")) {
 			Vector3		touchEndVec = Input.mousePosition;
-			Vector3		def		= touchEndVec - touchStartVec;
-			float		len		= def.magnitude;
+			Vector3		swipeVec	= touchEndVec - touchStartVec;
+			float		len		= swipeVec.magnitude;
 			float		span	= Time.time - touchStart;
 			Vector2		vecHV;
 			vecHV.x		= touchEndVec.x / Screen.width;
@@ -143,8 +143,8 @@ public class Character : MonoBehaviour {
 			isTouchJump		= (0.4f <= vecHV.x && vecHV.x <= 0.6f && 0f <= vecHV.y && vecHV.y <= 0.15f);
 			// A swipe must finish within 0.5 s, travel more than 6% of the screen height, and be
 			// more vertical than horizontal.
-			isUp			= span < 0.5f && def.y > Screen.height * 0.06f && Mathf.Abs(def.x) < Mathf.Abs(def.y);
-			isDown			= span < 0.5f && def.y < - Screen.height * 0.06f && Mathf.Abs(def.x) < Mathf.Abs(def.y);
+			isUp			= span < 0.5f && swipeVec.y > Screen.height * 0.06f && Mathf.Abs(swipeVec.x) < Mathf.Abs(swipeVec.y);
+			isDown			= span < 0.5f && swipeVec.y < - Screen.height * 0.06f && Mathf.Abs(swipeVec.x) < Mathf.Abs(swipeVec.y);
 
 			if (Common.CheckStageKind(CommonData.stageCurrentEnum) && isTouchDelta && isTouchJump && CheckJumpTime()) {
 				GetComponent<Rigidbody>().AddForce(Vector3.up * Common.JUMP_POWER, ForceMode.Impulse);
