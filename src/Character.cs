@@ -187,9 +187,7 @@ public class Character : MonoBehaviour {
 			|| CommonData.unitState == Common.STATE_JUMP) {
 			// Forward distance scales with heightPower, so zero power means no movement even in a
 			// moving state.
-			Vector3		vec	= Vector3.forward * CommonData.heightPower;
-
-			trsf.Translate(vec * Time.deltaTime * Common.MOVE_SPEED, Space.Self);
+			trsf.Translate(Vector3.forward * CommonData.heightPower * Time.deltaTime * Common.MOVE_SPEED, Space.Self);
 		}
 	}
 
