@@ -127,7 +127,7 @@ public class Box : MonoBehaviour {
                 //ポーション入手
                 else
                 {
-                    CommonData.IncPotion(3);
+                    CommonData.IncPotion(Common.COLLECT_POSION_PURPLE_INC);
                     boxReward.SetActive(true);
                     boxRewardImage.gameObject.SetActive(true);
                     boxDesc.text = CommonData.languageManager.GetTextValue("Potion") + " x 3";
